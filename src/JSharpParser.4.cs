@@ -1,0 +1,197 @@
+using System;
+using System.Collections;
+using Mono.CSharp;
+
+namespace Mono.JSharp {
+
+// The parser's state and the small helpers that the grammar's actions in JSharpParser.y call.
+public partial class JSharpParser {
+
+	Tokenizer lexer;
+	string file;
+	NamespaceEntry current_namespace;
+	DeclSpace current_class;
+	TypeContainer current_container;
+	Block current_block, top_current_block;
+	Parameters current_local_parameters;
+	MemberCore anonymous_host;
+	Constructor current_constructor;
+	bool parsing_anonymous_method;
+	int uniqueNumber;
+	// The lookahead token, read by the error rules' CheckIdentifierToken.
+	int yyToken;
+	Location modifier_location;
+
+	static Stack oob_stack = new Stack ();
+	public static int yacc_verbose_flag;
+
+	int Modifier (int bit, object loc)
+	{
+		modifier_location = (Location) loc;
+		return bit;
+	}
+
+	int AddModifier (int mods, int bit)
+	{
+		if ((mods & bit) != 0)
+			Report.Error (1004, modifier_location, "Duplicate modifier");
+		return mods | bit;
+	}
+
+	static int DimsCount (MethodDeclarator md)
+	{
+		return md.Dims == null ? 0 : md.Dims.Length / 2;
+	}
+
+	// Locals declared after a statement go into an implicit child block, which the parent then holds.
+	void DeclareLocals (object type, object declarators, bool isFinal)
+	{
+		Expression t = (Expression) type;
+		Block b = DeclareLocalVariables (t, (ArrayList) declarators, isFinal, t.Location);
+		if (b != current_block) {
+			current_block.AddStatement (b);
+			current_block = b;
+		}
+	}
+
+	void EndMethod (MemberCore m, object block)
+	{
+		if (m is Method) {
+			((Method) m).Block = (ToplevelBlock) block;
+			current_container.AddMethod ((Method) m);
+		} else {
+			((Constructor) m).Block = (ToplevelBlock) block;
+			current_container.AddConstructor ((Constructor) m);
+		}
+		anonymous_host = null;
+		current_constructor = null;
+		current_local_parameters = null;
+	}
+
+	void EndClass ()
+	{
+		AssembleInstanceInitializers ();
+		PopType ();
+		end_anonymous_class (lexer.Location);
+	}
+
+	void SetUpAnonymousClass (AnonymousClass cls)
+	{
+		cls.AddBasesForPart (current_class, List (cls.BaseType));
+		cls.SetParameterInfo (null);
+	}
+
+	Expression NewInner (Expression outer, LocatedToken name, ArrayList args)
+	{
+		return new New (new MemberName (name.Value, name.Location).GetTypeExpression (), AssembleArguments (null, outer, args), name.Location);
+	}
+
+	static Expression Access (Expression expr, object name)
+	{
+		LocatedToken lt = (LocatedToken) name;
+		return new MemberAccess (expr, lt.Value, lt.Location);
+	}
+
+	static Expression BuildBinary (string op, object left, object loc, object right)
+	{
+		return new Binary (op, (Expression) left, (Expression) right, (Location) loc);
+	}
+
+	// A field's initializer has no block, and an initializer block no parameters, to capture finals
+	// from: empty ones stand in, and what start_anonymous_class saved is put back as it was.
+	AnonymousClass Capturing (Func<AnonymousClass> create)
+	{
+		Block block = current_block;
+		Parameters parameters = current_local_parameters;
+		current_block = block ?? new Block (null);
+		current_local_parameters = parameters ?? Parameters.EmptyReadOnlyParameters;
+		AnonymousClass cls = create ();
+		object top = oob_stack.Pop ();
+		oob_stack.Pop ();
+		oob_stack.Pop ();
+		oob_stack.Push (parameters);
+		oob_stack.Push (block);
+		oob_stack.Push (top);
+		return cls;
+	}
+
+	static ArrayList List (object first)
+	{
+		ArrayList l = new ArrayList ();
+		l.Add (first);
+		return l;
+	}
+
+	static ArrayList Append (object list, object item)
+	{
+		((ArrayList) list).Add (item);
+		return (ArrayList) list;
+	}
+
+	static ArrayList Arguments (object expr)
+	{
+		return List (new Argument ((Expression) expr));
+	}
+
+	// `Outer.this' walks out through each enclosing instance's this$0 until it reaches Outer.
+	Expression OuterThis (MemberName name)
+	{
+		Expression e = new This (name.Location);
+		for (DeclSpace c = current_class; c != null && c.Parent != null && c.Basename != name.Name; c = c.Parent)
+			e = new MemberAccess (e, "this$0", name.Location);
+		return e;
+	}
+
+	// Java's assert: when the condition fails, a java.lang.AssertionError is thrown.
+	Statement BuildAssert (Expression cond, Expression message, Location loc)
+	{
+		Expression type = new MemberName (JavaTypeManager.MemberName_java_lang, "AssertionError", loc).GetTypeExpression ();
+		Expression error = new New (type, message == null ? null : Arguments (message), loc);
+		return new If (new Unary ("!", cond, loc), BuildThrow (error, loc), null, loc);
+	}
+
+	Statement BuildGoto (LabeledStatement label)
+	{
+		return new Goto (label.Name, label.loc);
+	}
+
+	Expression ErrorExpression (object token, string msg)
+	{
+		Location loc = GetLocation (token);
+		syntax_error (loc, msg);
+		return new NullLiteral (loc);
+	}
+
+	const string CallFirst = "a constructor call must be the first statement of a constructor";
+
+	Statement ErrorStatement (object token, string msg)
+	{
+		syntax_error (GetLocation (token), msg);
+		return EmptyStatement.Value;
+	}
+
+	// The block that for_header opened is closed all the same.
+	Statement ErrorFor (object token, string msg)
+	{
+		syntax_error (GetLocation (token), msg);
+		return AfterBlockStatements (lexer.Location);
+	}
+
+	TypeAndIdentifier ErrorCatch (object token, string msg)
+	{
+		syntax_error (GetLocation (token), msg);
+		return new TypeAndIdentifier (new TypeExpression (typeof (Exception), GetLocation (token)), new LocatedToken (GetLocation (token), GetUniqueName ()));
+	}
+
+	Method ErrorMethod (object token)
+	{
+		return BuildMethod (TypeManager.system_void_expr, 0, new MethodDeclarator (Identifier (token), null), null);
+	}
+
+	LocatedToken Identifier (object token)
+	{
+		CheckIdentifierToken (yyToken, GetLocation (token));
+		return new LocatedToken (GetLocation (token), GetUniqueName ());
+	}
+}
+}

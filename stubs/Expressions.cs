@@ -1,0 +1,162 @@
+// Stand-in for the Mono.CSharp compiler's classes: it records and prints the tree; no type resolution, no code generation.
+using System;
+using System.Collections;
+using static System.Globalization.CultureInfo;
+
+namespace Mono.CSharp;
+
+// Callers pass arguments the tree has no use for.
+#pragma warning disable CS9113
+
+public abstract class Expression {
+	public Location loc;
+	protected Expression (Location l = default) { loc = l; }
+	public Location Location => loc;
+}
+
+public class SimpleName (string name, TypeArguments args, Location l) : Expression (l) {
+	public string Name = name;
+	public SimpleName (string name, Location l) : this (name, null, l) {}
+	public override string ToString () => Name + args;
+}
+
+public class MemberAccess (Expression expr, string id, TypeArguments args, Location l) : Expression (l) {
+	public Expression Expr = expr;
+	public string Identifier = id;
+	public TypeArguments TypeArguments = args;
+	public MemberAccess (Expression expr, string id, Location l) : this (expr, id, null, l) {}
+	public override string ToString () => $"{Print.Op (Expr)}.{Identifier}{TypeArguments}";
+}
+
+public class TypeExpression (Type t, Location l) : Expression (l) {
+	public override string ToString () => t.FullName switch {
+		"System.Void" => "void", "System.Object" => "object", "System.Boolean" => "bool", "System.Char" => "char",
+		"System.SByte" => "sbyte", "System.Byte" => "byte", "System.Int16" => "short", "System.UInt16" => "ushort",
+		"System.Int32" => "int", "System.UInt32" => "uint", "System.Int64" => "long", "System.UInt64" => "ulong",
+		"System.Single" => "float", "System.Double" => "double", "System.Decimal" => "decimal", "System.String" => "string",
+		var n => n.Replace ('+', '.')
+	};
+}
+
+public class ComposedCast (Expression type, string rank, Location l) : Expression (l) {
+	public override string ToString () => $"{type}{rank}";
+}
+
+public class NullLiteral (Location l) : Expression (l) {
+	public override string ToString () => "null";
+}
+
+public class BoolLiteral (bool v, Location l) : Expression (l) {
+	public bool Value = v;
+	public override string ToString () => Value ? "true" : "false";
+}
+
+public class IntLiteral (int v, Location l) : Expression (l) {
+	public int Value = v;
+	public override string ToString () => Value.ToString (InvariantCulture);
+}
+
+public class LongLiteral (long v, Location l) : Expression (l) {
+	public long Value = v;
+	public override string ToString () => Value.ToString (InvariantCulture) + "L";
+}
+
+public class FloatLiteral (float v, Location l) : Expression (l) {
+	public float Value = v;
+	public override string ToString () => Value.ToString (InvariantCulture) + "f";
+}
+
+public class DoubleLiteral (double v, Location l) : Expression (l) {
+	public double Value = v;
+
+	// Without a dot or exponent it would read back as an integer.
+	public override string ToString () {
+		string s = Value.ToString (InvariantCulture);
+		return s.IndexOfAny (['.', 'E']) < 0 ? s + ".0" : s;
+	}
+}
+
+public class CharLiteral (char v, Location l) : Expression (l) {
+	public char Value = v;
+	public override string ToString () => $"'{Print.Esc (Value.ToString ())}'";
+}
+
+public class StringLiteral (string v, Location l) : Expression (l) {
+	public string Value = v;
+	public override string ToString () => $"\"{Print.Esc (Value)}\"";
+}
+
+public class This (Location l) : Expression (l) {
+	public override string ToString () => "this";
+}
+
+public class BaseAccess (string member, Location l) : Expression (l) {
+	public override string ToString () => "base." + member;
+}
+
+public class Invocation (Expression expr, ArrayList arguments) : Expression (expr.loc) {
+	public override string ToString () => $"{Print.Op (expr)} ({Print.Join (arguments)})";
+}
+
+public class Argument (Expression expr, Argument.AType type) {
+	public enum AType { Expression }
+	public Expression Expr = expr;
+	public Argument (Expression expr) : this (expr, AType.Expression) {}
+	public override string ToString () => Expr.ToString ();
+}
+
+public class New (Expression type, ArrayList args, Location l) : Expression (l) {
+	public override string ToString () => $"new {type} ({Print.Join (args)})";
+}
+
+// Initializers are Expressions or, for nested arrays, ArrayLists.
+public class ArrayCreation (Expression type, string rank, ArrayList initializers, Location l) : Expression (l) {
+	public override string ToString () => $"new {type}{rank}" + Print.Pre (" ", initializers == null ? null : Print.Init (initializers));
+}
+
+public class ElementAccess (Expression expr, ArrayList args, Location l) : Expression (l) {
+	public override string ToString () => $"{Print.Op (expr)}[{Print.Join (args)}]";
+}
+
+// Operators print inside parentheses, so the printed source reads back as the same tree.
+public class Unary (string op, Expression expr, Location l) : Expression (l) {
+	public override string ToString () => $"({op}{Print.Op (expr)})";
+}
+
+public class UnaryMutator (string op, bool postfix, Expression expr, Location l) : Expression (l) {
+	public override string ToString () => postfix ? Print.Op (expr) + op : op + Print.Op (expr);
+}
+
+public class Binary (string op, Expression left, Expression right, Location l) : Expression (l) {
+	public override string ToString () => $"({Print.Op (left)} {op} {Print.Op (right)})";
+}
+
+public class Conditional (Expression cond, Expression t, Expression f, Location l) : Expression (l) {
+	public override string ToString () => $"({Print.Op (cond)} ? {Print.Op (t)} : {Print.Op (f)})";
+}
+
+public class Is (Expression expr, Expression type, Location l) : Expression (l) {
+	public override string ToString () => $"({Print.Op (expr)} is {type})";
+}
+
+public class Cast (Expression type, Expression expr, Location l) : Expression (l) {
+	public Cast (Expression type, Expression expr) : this (type, expr, expr.loc) {}
+	public override string ToString () => $"(({type}) {Print.Op (expr)})";
+}
+
+public class TypeOf (Expression type, Location l) : Expression (l) {
+	public override string ToString () => $"typeof ({type})";
+}
+
+public class Assign (Expression target, Expression source, Location l) : Expression (l) {
+	internal string Show (string op) => $"{target} {op} {source}";
+	public override string ToString () => Show ("=");
+}
+
+public class CompoundAssign (string op, Expression target, Expression source, Location l) : Assign (target, source, l) {
+	public override string ToString () => Show (op + "=");
+}
+
+public class LocalVariableReference (Block block, string name, Location l) : Expression (l) {
+	public override string ToString () => name;
+}
