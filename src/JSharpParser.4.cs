@@ -38,6 +38,12 @@ public partial class JSharpParser {
 		return mods | bit;
 	}
 
+	// An interface's methods are public and abstract whether written or not.
+	int MethodModifiers (int mods)
+	{
+		return current_class is Interface ? mods | 0x401 : mods;
+	}
+
 	static int DimsCount (MethodDeclarator md)
 	{
 		return md.Dims == null ? 0 : md.Dims.Length / 2;
@@ -160,6 +166,16 @@ public partial class JSharpParser {
 		Location loc = GetLocation (token);
 		syntax_error (loc, msg);
 		return new NullLiteral (loc);
+	}
+
+	// The rules take `outer.super (...)' with a name before the dot only as an error: as a
+	// constructor's first statement it is the explicit constructor call all the same.
+	Statement OuterSuper (object name, object args, object loc)
+	{
+		if (current_constructor == null || current_constructor.Initializer != null || current_block != top_current_block || current_block.Used)
+			return ErrorStatement (loc, CallFirst);
+		current_constructor.Initializer = BuildExplicitConstructorArguments (((MemberName) name).GetTypeExpression (), (ArrayList) args, (Location) loc);
+		return EmptyStatement.Value;
 	}
 
 	const string CallFirst = "a constructor call must be the first statement of a constructor";

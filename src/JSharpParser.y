@@ -310,15 +310,15 @@ method_header
 	: type method_declarator throws
 	  {
 		MethodDeclarator md = (MethodDeclarator) $2;
-		$$ = BuildMethod (BuildArrayType ((Expression) $1, DimsCount (md)), 0, md, null);
+		$$ = BuildMethod (BuildArrayType ((Expression) $1, DimsCount (md)), MethodModifiers (0), md, null);
 	  }
-	| VOID method_declarator throws	{ $$ = BuildMethod (TypeManager.system_void_expr, 0, (MethodDeclarator) $2, null); }
+	| VOID method_declarator throws	{ $$ = BuildMethod (TypeManager.system_void_expr, MethodModifiers (0), (MethodDeclarator) $2, null); }
 	| modifiers type method_declarator throws
 	  {
 		MethodDeclarator md = (MethodDeclarator) $3;
-		$$ = BuildMethod (BuildArrayType ((Expression) $2, DimsCount (md)), (int) $1, md, null);
+		$$ = BuildMethod (BuildArrayType ((Expression) $2, DimsCount (md)), MethodModifiers ((int) $1), md, null);
 	  }
-	| modifiers VOID method_declarator throws	{ $$ = BuildMethod (TypeManager.system_void_expr, (int) $1, (MethodDeclarator) $3, null); }
+	| modifiers VOID method_declarator throws	{ $$ = BuildMethod (TypeManager.system_void_expr, MethodModifiers ((int) $1), (MethodDeclarator) $3, null); }
 	| type error			{ $$ = ErrorMethod ($2); }
 	| modifiers type error		{ $$ = ErrorMethod ($3); }
 	| VOID error			{ $$ = ErrorMethod ($2); }
@@ -631,8 +631,8 @@ expression_statement
 	| name DOT SUPER error		{ $$ = ErrorStatement ($4, "`(' expected"); }
 	| name DOT SUPER OPEN_PARENS error	{ $$ = ErrorStatement ($5, "`)' expected"); }
 	| name DOT SUPER OPEN_PARENS argument_list error	{ $$ = ErrorStatement ($6, "`)' expected"); }
-	| name DOT SUPER OPEN_PARENS argument_list CLOSE_PARENS error	{ $$ = ErrorStatement ($3, CallFirst); }
-	| name DOT SUPER OPEN_PARENS CLOSE_PARENS error	{ $$ = ErrorStatement ($3, CallFirst); }
+	| name DOT SUPER OPEN_PARENS argument_list CLOSE_PARENS error	{ $$ = OuterSuper ($1, $5, $3); }
+	| name DOT SUPER OPEN_PARENS CLOSE_PARENS error	{ $$ = OuterSuper ($1, null, $3); }
 	;
 
 statement_expression

@@ -41,16 +41,9 @@ public partial class JSharpParser {
 		yyToken = -1;
 		object lval = null;
 		states [0] = 0;
-		if (debug != null)
-			debug.push (0, null);
 		for (;;) {
 			if ((n = yyDefRed [state]) == 0) {
-				if (yyToken < 0) {
-					yyToken = yyLex.advance () ? yyLex.token () : 0;
-					lval = yyToken > 0 ? yyLex.value () : null;
-					if (debug != null)
-						debug.lex (state, yyToken, yyname (yyToken), lval);
-				}
+				Read (yyLex, state, ref lval);
 				if (Lookup (yySindex, state, yyToken, out n)) {
 					if (debug != null)
 						debug.shift (state, yyTable [n], errorFlag - 1);
@@ -104,12 +97,7 @@ public partial class JSharpParser {
 					debug.shift (0, yyFinal, errorFlag - 1);
 				state = yyFinal;
 				Push (ref states, ref vals, ref top, state, yyVal);
-				if (yyToken < 0) {
-					yyToken = yyLex.advance () ? yyLex.token () : 0;
-					lval = yyToken > 0 ? yyLex.value () : null;
-					if (debug != null)
-						debug.lex (state, yyToken, yyname (yyToken), lval);
-				}
+				Read (yyLex, state, ref lval);
 				if (yyToken == 0) {
 					if (debug != null)
 						debug.accept (yyVal);
@@ -124,6 +112,17 @@ public partial class JSharpParser {
 		}
 	}
 
+	// Reads the next token, when none is waiting; 0 is the end of the input.
+	void Read (yyParser.yyInput yyLex, int state, ref object lval)
+	{
+		if (yyToken >= 0)
+			return;
+		yyToken = yyLex.advance () ? yyLex.token () : 0;
+		lval = yyToken > 0 ? yyLex.value () : null;
+		if (debug != null)
+			debug.lex (state, yyToken, yyname (yyToken), lval);
+	}
+
 	static bool Lookup (int [] index, int row, int symbol, out int n)
 	{
 		n = index [row];
@@ -133,7 +132,7 @@ public partial class JSharpParser {
 		return n >= 0 && n < yyTable.Length && yyCheck [n] == symbol;
 	}
 
-	void Push (ref int [] states, ref object [] vals, ref int top, int state, object val)
+	static void Push (ref int [] states, ref object [] vals, ref int top, int state, object val)
 	{
 		if (++top == states.Length) {
 			Array.Resize (ref states, top * 2);
@@ -141,8 +140,6 @@ public partial class JSharpParser {
 		}
 		states [top] = state;
 		vals [top] = val;
-		if (debug != null)
-			debug.push (state, val);
 	}
 }
 
@@ -162,7 +159,6 @@ namespace yyParser {
 
 namespace yydebug {
 	public interface yyDebug {
-		void push (int state, object value);
 		void lex (int state, int token, string name, object value);
 		void shift (int from, int to, int errorFlag);
 		void pop (int state);
@@ -175,11 +171,6 @@ namespace yydebug {
 
 	// Prints each step of the parse to the console.
 	public class yyDebugSimple : yyDebug {
-		public void push (int state, object value)
-		{
-			Console.WriteLine ("push\tstate " + state + "\tvalue " + value);
-		}
-
 		public void lex (int state, int token, string name, object value)
 		{
 			Console.WriteLine ("lex\tstate " + state + "\treading " + name + "\tvalue " + value);
