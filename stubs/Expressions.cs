@@ -31,10 +31,9 @@ public class MemberAccess (Expression expr, string id, TypeArguments args, Locat
 public class TypeExpression (Type t, Location l) : Expression (l) {
 	public override string ToString () => t.FullName switch {
 		"System.Void" => "void", "System.Object" => "object", "System.Boolean" => "bool", "System.Char" => "char",
-		"System.SByte" => "sbyte", "System.Byte" => "byte", "System.Int16" => "short", "System.UInt16" => "ushort",
-		"System.Int32" => "int", "System.UInt32" => "uint", "System.Int64" => "long", "System.UInt64" => "ulong",
-		"System.Single" => "float", "System.Double" => "double", "System.Decimal" => "decimal", "System.String" => "string",
-		var n => n.Replace ('+', '.')
+		"System.SByte" => "sbyte", "System.Int16" => "short", "System.Int32" => "int", "System.Int64" => "long",
+		"System.Single" => "float", "System.Double" => "double",
+		var n => n
 	};
 }
 
@@ -47,43 +46,35 @@ public class NullLiteral (Location l) : Expression (l) {
 }
 
 public class BoolLiteral (bool v, Location l) : Expression (l) {
-	public bool Value = v;
-	public override string ToString () => Value ? "true" : "false";
+	public override string ToString () => v ? "true" : "false";
 }
 
 public class IntLiteral (int v, Location l) : Expression (l) {
-	public int Value = v;
-	public override string ToString () => Value.ToString (InvariantCulture);
+	public override string ToString () => v.ToString (InvariantCulture);
 }
 
 public class LongLiteral (long v, Location l) : Expression (l) {
-	public long Value = v;
-	public override string ToString () => Value.ToString (InvariantCulture) + "L";
+	public override string ToString () => v.ToString (InvariantCulture) + "L";
 }
 
 public class FloatLiteral (float v, Location l) : Expression (l) {
-	public float Value = v;
-	public override string ToString () => Value.ToString (InvariantCulture) + "f";
+	public override string ToString () => v.ToString (InvariantCulture) + "f";
 }
 
 public class DoubleLiteral (double v, Location l) : Expression (l) {
-	public double Value = v;
-
 	// Without a dot or exponent it would read back as an integer.
 	public override string ToString () {
-		string s = Value.ToString (InvariantCulture);
+		string s = v.ToString (InvariantCulture);
 		return s.IndexOfAny (['.', 'E']) < 0 ? s + ".0" : s;
 	}
 }
 
 public class CharLiteral (char v, Location l) : Expression (l) {
-	public char Value = v;
-	public override string ToString () => $"'{Print.Esc (Value.ToString ())}'";
+	public override string ToString () => $"'{Print.Esc (v.ToString ())}'";
 }
 
 public class StringLiteral (string v, Location l) : Expression (l) {
-	public string Value = v;
-	public override string ToString () => $"\"{Print.Esc (Value)}\"";
+	public override string ToString () => $"\"{Print.Esc (v)}\"";
 }
 
 public class This (Location l) : Expression (l) {
