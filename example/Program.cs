@@ -16,7 +16,7 @@ static class Program {
 			using (StreamReader reader = File.OpenText (arg))
 				new JSharpParser (new Tokenizer (reader, arg), arg).parse ();
 		}
-		Console.Write (RootContext.ToplevelTypes);
+		Console.WriteLine (RootContext.ToplevelTypes);
 		return Report.Errors > 0 ? 1 : 0;
 	}
 }
