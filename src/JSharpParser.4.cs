@@ -25,6 +25,45 @@ public partial class JSharpParser {
 	static Stack oob_stack = new Stack ();
 	public static int yacc_verbose_flag;
 
+	// The state that the rules open and close in pairs: what recovery puts back when it pops a symbol.
+	class Saved {
+		public DeclSpace current_class;
+		public TypeContainer current_container;
+		public Block current_block, top_current_block;
+		public Parameters current_local_parameters;
+		public Constructor current_constructor;
+		public MemberCore anonymous_host;
+		public int anonymous_classes;
+	}
+
+	Saved Save ()
+	{
+		Saved s = new Saved ();
+		s.current_class = current_class;
+		s.current_container = current_container;
+		s.current_block = current_block;
+		s.top_current_block = top_current_block;
+		s.current_local_parameters = current_local_parameters;
+		s.current_constructor = current_constructor;
+		s.anonymous_host = anonymous_host;
+		s.anonymous_classes = oob_stack.Count;
+		return s;
+	}
+
+	// What was added to the tree stays; the classes, blocks and members left open are closed.
+	void Restore (Saved s)
+	{
+		current_class = s.current_class;
+		current_container = s.current_container;
+		current_block = s.current_block;
+		top_current_block = s.top_current_block;
+		current_local_parameters = s.current_local_parameters;
+		current_constructor = s.current_constructor;
+		anonymous_host = s.anonymous_host;
+		while (oob_stack.Count > s.anonymous_classes)
+			oob_stack.Pop ();
+	}
+
 	int Modifier (int bit, object loc)
 	{
 		modifier_location = (Location) loc;
@@ -74,10 +113,20 @@ public partial class JSharpParser {
 		current_local_parameters = null;
 	}
 
+	// A class inside a member keeps the member's constructor and host for what follows the class.
+	void StartClass (Location loc)
+	{
+		start_anonymous_class (loc);
+		oob_stack.Push (current_constructor);
+		oob_stack.Push (anonymous_host);
+	}
+
 	void EndClass ()
 	{
 		AssembleInstanceInitializers ();
 		PopType ();
+		anonymous_host = (MemberCore) oob_stack.Pop ();
+		current_constructor = (Constructor) oob_stack.Pop ();
 		end_anonymous_class (lexer.Location);
 	}
 
@@ -98,13 +147,34 @@ public partial class JSharpParser {
 		return new MemberAccess (expr, lt.Value, lt.Location);
 	}
 
+	// 2147483648 and 9223372036854775808L, which the tokenizer gives unsigned, are the smallest
+	// int and long after a minus, and too large anywhere else.
+	static Expression Negate (object expr, object loc)
+	{
+		if (expr is UIntLiteral)
+			return new IntLiteral (int.MinValue, (Location) loc);
+		if (expr is ULongLiteral)
+			return new LongLiteral (long.MinValue, (Location) loc);
+		return new Unary ("-", (Expression) expr, (Location) loc);
+	}
+
+	static Expression TrapOverflow (object expr)
+	{
+		Expression e = (Expression) expr;
+		if (!(e is UIntLiteral || e is ULongLiteral))
+			return e;
+		Report.Error (1021, e.Location, "Integral constant is too large");
+		return e is UIntLiteral ? new IntLiteral (0, e.Location) : new LongLiteral (0, e.Location);
+	}
+
 	static Expression BuildBinary (string op, object left, object loc, object right)
 	{
 		return new Binary (op, (Expression) left, (Expression) right, (Location) loc);
 	}
 
 	// A field's initializer has no block, and an initializer block no parameters, to capture finals
-	// from: empty ones stand in, and what start_anonymous_class saved is put back as it was.
+	// from: empty ones stand in, and what start_anonymous_class saved is put back as it was. The
+	// member's constructor and host are kept as StartClass keeps them.
 	AnonymousClass Capturing (Func<AnonymousClass> create)
 	{
 		Block block = current_block;
@@ -118,6 +188,8 @@ public partial class JSharpParser {
 		oob_stack.Push (parameters);
 		oob_stack.Push (block);
 		oob_stack.Push (top);
+		oob_stack.Push (current_constructor);
+		oob_stack.Push (anonymous_host);
 		return cls;
 	}
 

@@ -202,18 +202,18 @@ modifier
 	| VOLATILE		{ $$ = Modifier (0x40, $1); }
 	;
 
-/* start_anonymous_class keeps the blocks of a method around a class declared inside it. */
+/* StartClass keeps the blocks and the member around a class declared inside a method. */
 class_declaration
 	: modifiers CLASS simple_name super interfaces
 	  {
 		$$ = CreateAndPushClass ((int) $1, (MemberName) $3, (MemberName) $4, (ArrayList) $5, null, (Location) $2);
-		start_anonymous_class ((Location) $2);
+		StartClass ((Location) $2);
 	  }
 	  class_body			{ EndClass (); $$ = $6; }
 	| CLASS simple_name super interfaces
 	  {
 		$$ = CreateAndPushClass (0, (MemberName) $2, (MemberName) $3, (ArrayList) $4, null, (Location) $1);
-		start_anonymous_class ((Location) $1);
+		StartClass ((Location) $1);
 	  }
 	  class_body			{ EndClass (); $$ = $5; }
 	| modifiers CLASS error		{ CheckIdentifierToken (yyToken, GetLocation ($3)); }
@@ -462,25 +462,26 @@ explicit_constructor_invocation
 	  }
 	;
 
+/* 0x200 is Java's interface flag: a member interface takes the modifiers of a member class. */
 interface_declaration
 	: INTERFACE simple_name
 	  {
-		CreateAndPushInterface (0, (MemberName) $2, null, null, (Location) $1);
+		CreateAndPushInterface (0x200, (MemberName) $2, null, null, (Location) $1);
 	  }
 	  interface_body		{ PopType (); }
 	| modifiers INTERFACE simple_name
 	  {
-		CreateAndPushInterface ((int) $1, (MemberName) $3, null, null, (Location) $2);
+		CreateAndPushInterface ((int) $1 | 0x200, (MemberName) $3, null, null, (Location) $2);
 	  }
 	  interface_body		{ PopType (); }
 	| INTERFACE simple_name extends_interfaces
 	  {
-		CreateAndPushInterface (0, (MemberName) $2, (ArrayList) $3, null, (Location) $1);
+		CreateAndPushInterface (0x200, (MemberName) $2, (ArrayList) $3, null, (Location) $1);
 	  }
 	  interface_body		{ PopType (); }
 	| modifiers INTERFACE simple_name extends_interfaces
 	  {
-		CreateAndPushInterface ((int) $1, (MemberName) $3, (ArrayList) $4, null, (Location) $2);
+		CreateAndPushInterface ((int) $1 | 0x200, (MemberName) $3, (ArrayList) $4, null, (Location) $2);
 	  }
 	  interface_body		{ PopType (); }
 	| INTERFACE identifier error	{ syntax_error (GetLocation ($3), "`{' expected"); }
@@ -1128,8 +1129,8 @@ trap_overflow_corner_case
 	;
 
 unary_expression
-	: trap_overflow_corner_case
-	| MINUS trap_overflow_corner_case	{ $$ = new Unary ("-", (Expression) $2, (Location) $1); }
+	: trap_overflow_corner_case	{ $$ = TrapOverflow ($1); }
+	| MINUS trap_overflow_corner_case	{ $$ = Negate ($2, $1); }
 	| MINUS error			{ $$ = ErrorExpression ($2, "expression expected"); }
 	;
 
@@ -1160,11 +1161,11 @@ cast_expression
 	| OPEN_PARENS primitive_type CLOSE_PARENS unary_expression	{ $$ = new Cast ((Expression) $2, (Expression) $4, (Location) $1); }
 	| OPEN_PARENS expression CLOSE_PARENS unary_expression_not_plus_minus
 	  {
-		$$ = new Cast ((Expression) $2, (Expression) $4, (Location) $1);
+		$$ = new Cast ((Expression) $2, TrapOverflow ($4), (Location) $1);
 	  }
 	| OPEN_PARENS name dims CLOSE_PARENS unary_expression_not_plus_minus
 	  {
-		$$ = new Cast (BuildArrayType (((MemberName) $2).GetTypeExpression (), (int) $3), (Expression) $5, (Location) $1);
+		$$ = new Cast (BuildArrayType (((MemberName) $2).GetTypeExpression (), (int) $3), TrapOverflow ($5), (Location) $1);
 	  }
 	| OPEN_PARENS primitive_type OPEN_BRACKET error	{ $$ = ErrorExpression ($4, "`]' expected"); }
 	| OPEN_PARENS error		{ $$ = ErrorExpression ($2, "expression expected"); }

@@ -6,7 +6,7 @@ namespace Mono.JSharp {
 // Turns Java's modifiers, as JVM access flags, into the C# modifiers of each kind of member.
 public static class JavaModifiers {
 	const int PUBLIC = 1, PRIVATE = 2, PROTECTED = 4, STATIC = 8, FINAL = 0x10, SYNCHRONIZED = 0x20,
-		VOLATILE = 0x40, TRANSIENT = 0x80, NATIVE = 0x100, ABSTRACT = 0x400;
+		VOLATILE = 0x40, TRANSIENT = 0x80, NATIVE = 0x100, INTERFACE = 0x200, ABSTRACT = 0x400;
 	static readonly string [] names = { "public", "private", "protected", "static", "final", "synchronized",
 		"volatile", "transient", "native", null, "abstract" };
 
@@ -46,9 +46,10 @@ public static class JavaModifiers {
 	}
 
 	// Only nested types may be private, protected or static; a static one is no C# static class.
+	// An interface comes without its parent, so its own flag allows them.
 	public static int ToClassModifier (ref Attributes attrs, int mods, bool has_parent, Location loc)
 	{
-		mods = Check (mods, PUBLIC | FINAL | ABSTRACT | (has_parent ? PRIVATE | PROTECTED | STATIC : 0), loc);
+		mods = Check (mods, PUBLIC | FINAL | ABSTRACT | INTERFACE | (has_parent || (mods & INTERFACE) != 0 ? PRIVATE | PROTECTED | STATIC : 0), loc);
 		return Access (mods) | If (mods, FINAL, Modifiers.SEALED) | If (mods, ABSTRACT, Modifiers.ABSTRACT);
 	}
 

@@ -105,7 +105,8 @@ public class Tokenizer : yyParser.yyInput {
 			val = loc;
 			tok = pos < text.Length ? Next (prev) : Token.EOF;
 		} while (tok < 0);
-		return true;
+		// A file without tokens has no EOF token either: it is the empty compilation unit.
+		return tok != Token.EOF || prev != 0;
 	}
 
 	char Ch (int p)
@@ -330,6 +331,11 @@ public class Tokenizer : yyParser.yyInput {
 		pos = l ? p + 1 : p;
 		// Hex and octal may use every bit of their type; decimals only up to its largest value.
 		ulong max = l ? (radix == 10 ? long.MaxValue : ulong.MaxValue) : (radix == 10 ? int.MaxValue : uint.MaxValue);
+		// One past the largest is taken only after a minus, which the grammar's trap_overflow_corner_case sees.
+		if (!bad && !big && radix == 10 && v == max + 1) {
+			val = l ? new ULongLiteral (v, loc) : new UIntLiteral ((uint) v, loc);
+			return Token.LITERAL_INTEGER;
+		}
 		if (bad || big || v > max) {
 			Report.Error (bad ? 1013 : 1021, loc, bad ? "Invalid number" : "Integral constant is too large");
 			v = 0;

@@ -32,11 +32,13 @@ public partial class JSharpParser {
 	}
 
 	// The LALR loop over byacc's tables, with yacc's error recovery: on an error, pop to a state
-	// that shifts the error token, then discard tokens until three in a row are shifted.
+	// that shifts the error token, then discard tokens until three in a row are shifted. Beside
+	// each symbol stands the parser's state from before it began, which the popping puts back.
 	public object yyparse (yyParser.yyInput yyLex)
 	{
 		int [] states = new int [256];
 		object [] vals = new object [256];
+		Saved [] saved = new Saved [256];
 		int top = 0, state = 0, errorFlag = 0, n;
 		yyToken = -1;
 		object lval = null;
@@ -48,7 +50,7 @@ public partial class JSharpParser {
 					if (debug != null)
 						debug.shift (state, yyTable [n], errorFlag - 1);
 					state = yyTable [n];
-					Push (ref states, ref vals, ref top, state, lval);
+					Push (ref states, ref vals, ref saved, ref top, state, lval, Save ());
 					yyToken = -1;
 					if (errorFlag > 0)
 						errorFlag--;
@@ -69,6 +71,7 @@ public partial class JSharpParser {
 					if (errorFlag == 0 && debug != null)
 						debug.error ("syntax error");
 					errorFlag = 3;
+					int from = top;
 					while (!Lookup (yySindex, states [top], yyErrorCode, out n)) {
 						if (debug != null)
 							debug.pop (states [top]);
@@ -78,16 +81,19 @@ public partial class JSharpParser {
 							throw new yyParser.yyException ("irrecoverable syntax error");
 						}
 					}
+					if (top < from)
+						Restore (saved [top + 1]);
 					if (debug != null)
 						debug.shift (states [top], yyTable [n], 3);
 					state = yyTable [n];
-					Push (ref states, ref vals, ref top, state, lval);
+					Push (ref states, ref vals, ref saved, ref top, state, lval, Save ());
 					continue;
 				}
 			}
 			int len = yyLen [n];
 			if (debug != null)
 				debug.reduce (state, states [top - len], n, YYRules.getRule (n), len);
+			Saved before = len > 0 ? saved [top + 1 - len] : Save ();
 			object yyVal = yyAction (n, vals, top, len > 0 ? vals [top + 1 - len] : null);
 			top -= len;
 			state = states [top];
@@ -96,7 +102,7 @@ public partial class JSharpParser {
 				if (debug != null)
 					debug.shift (0, yyFinal, errorFlag - 1);
 				state = yyFinal;
-				Push (ref states, ref vals, ref top, state, yyVal);
+				Push (ref states, ref vals, ref saved, ref top, state, yyVal, before);
 				Read (yyLex, state, ref lval);
 				if (yyToken == 0) {
 					if (debug != null)
@@ -108,7 +114,7 @@ public partial class JSharpParser {
 			state = Lookup (yyGindex, lhs, state, out n) ? yyTable [n] : yyDgoto [lhs];
 			if (debug != null)
 				debug.shift (states [top], state, errorFlag - 1);
-			Push (ref states, ref vals, ref top, state, yyVal);
+			Push (ref states, ref vals, ref saved, ref top, state, yyVal, before);
 		}
 	}
 
@@ -132,14 +138,16 @@ public partial class JSharpParser {
 		return n >= 0 && n < yyTable.Length && yyCheck [n] == symbol;
 	}
 
-	static void Push (ref int [] states, ref object [] vals, ref int top, int state, object val)
+	static void Push (ref int [] states, ref object [] vals, ref Saved [] saved, ref int top, int state, object val, Saved before)
 	{
 		if (++top == states.Length) {
 			Array.Resize (ref states, top * 2);
 			Array.Resize (ref vals, top * 2);
+			Array.Resize (ref saved, top * 2);
 		}
 		states [top] = state;
 		vals [top] = val;
+		saved [top] = before;
 	}
 }
 

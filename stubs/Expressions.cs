@@ -57,6 +57,14 @@ public class LongLiteral (long v, Location l) : Expression (l) {
 	public override string ToString () => v.ToString (InvariantCulture) + "L";
 }
 
+public class UIntLiteral (uint v, Location l) : Expression (l) {
+	public override string ToString () => v.ToString (InvariantCulture) + "U";
+}
+
+public class ULongLiteral (ulong v, Location l) : Expression (l) {
+	public override string ToString () => v.ToString (InvariantCulture) + "UL";
+}
+
 public class FloatLiteral (float v, Location l) : Expression (l) {
 	public override string ToString () => v.ToString (InvariantCulture) + "f";
 }
@@ -111,7 +119,8 @@ public class ElementAccess (Expression expr, ArrayList args, Location l) : Expre
 
 // Operators print inside parentheses, so the printed source reads back as the same tree.
 public class Unary (string op, Expression expr, Location l) : Expression (l) {
-	public override string ToString () => $"({op}{Print.Op (expr)})";
+	// `- --x' written together would read back as another expression.
+	public override string ToString () => $"({op}{(Print.Op (expr) [0] == op [0] ? " " : "")}{Print.Op (expr)})";
 }
 
 public class UnaryMutator (string op, bool postfix, Expression expr, Location l) : Expression (l) {

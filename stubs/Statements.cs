@@ -51,8 +51,9 @@ public class Block : Statement {
 
 	public void AddStatementAtFirst (Statement s) { statements.Insert (0, s); Used = true; }
 
-	// A for loop stands last in the block that holds its initializer: its continue label goes on to it.
-	public override void AddContinueLabel (LabeledStatement l) => (statements.Count > 0 ? (Statement) statements [^1] : null)?.AddContinueLabel (l);
+	// A for loop stands last in the block that holds its initializer, and a labelled loop before its
+	// break label: the continue label goes on to it.
+	public override void AddContinueLabel (LabeledStatement l) => statements.Cast<Statement> ().LastOrDefault (s => s is not LabeledStatement)?.AddContinueLabel (l);
 
 	public void ChangeParent (Block b) => Parent = b;
 	public string [] GetKnownVariableNames () => Known.Select (v => v.Name).ToArray ();
@@ -72,7 +73,7 @@ public class Block : Statement {
 
 	IEnumerable<object> Items => variables.Concat (statements.Cast<object> ());
 	public override string ToString () => Implicit ? Print.Lines (Items) : Print.Braces (Items);
-	internal string Show (Statement tail) => Print.Braces (Items.Append (tail));
+	internal string Show (IEnumerable<Statement> tail) => Print.Braces (Items.Concat (tail));
 }
 
 public class ToplevelBlock : Block {
@@ -101,10 +102,10 @@ public class Goto (string label, Location l) : Statement (l) {
 }
 
 public abstract class LoopStatement (Statement body, Location l) : Statement (l) {
-	LabeledStatement cont;
-	public override void AddContinueLabel (LabeledStatement l) => cont = l;
-	// The continue label ends the body, so a goto to it goes on with the next iteration.
-	internal string Body => " " + (body is Block b ? b.Show (cont) : Print.Braces (new [] { body, cont }));
+	readonly List<Statement> cont = new ();
+	public override void AddContinueLabel (LabeledStatement l) => cont.Add (l);
+	// The continue labels end the body, so a goto to one goes on with the next iteration.
+	internal string Body => " " + (body is Block b ? b.Show (cont) : Print.Braces (cont.Prepend (body)));
 }
 
 public class EmptyStatement : Statement {

@@ -51,7 +51,7 @@ public class TypeContainer (NamespaceEntry ns, DeclSpace parent, MemberName name
 	// The root (no Parent) prints its types grouped by namespace entry.
 	public override string ToString () => Parent == null
 		? string.Join ("\n", members.Cast<MemberCore> ().GroupBy (m => (m as DeclSpace)?.NamespaceEntry).Select (g => g.Key?.Show (g) ?? Print.Lines (g)))
-		: $"{Head}{(this is Interface ? "interface" : "class")} {Basename}{(bases.Count > 0 ? " : " + Print.Join (bases) : "")} {Print.Braces (members)}";
+		: $"{Head}{(this is Interface ? "interface" : "class")} {Basename}{MemberName.TypeArguments}{(bases.Count > 0 ? " : " + Print.Join (bases) : "")} {Print.Braces (members)}";
 }
 
 public class Class (NamespaceEntry ns, DeclSpace parent, MemberName name, int mod, Attributes attrs) : TypeContainer (ns, parent, name, mod, attrs) {

@@ -51,6 +51,7 @@ public class ParserTests {
 			static { b = 1; }
 			interface K extends I { int C = 1; void h (); }
 			void l () { class L { } }
+			static class G<X> { }
 		}");
 		Assert.Equal ("", errors);
 		Assert.Contains ("public class T : B, I, J {", tree);
@@ -60,6 +61,7 @@ public class ParserTests {
 		Assert.Contains ("internal T () : this (1) { } internal T (int x) : base (x) { } static T () { b = 1; }", tree);
 		Assert.Contains ("internal interface K : I { public const int C = 1; public abstract void h (); }", tree);
 		Assert.Contains ("internal class L { private T this$0; }", tree);
+		Assert.Contains ("internal class G<X> { }", tree);
 	}
 
 	[Fact]
@@ -94,7 +96,7 @@ public class ParserTests {
 			o = this.f (1).x[2].y; o = super.z; super.g (); T.this.h ();
 			o = new T (p); o = new int[3]; o = new int[3][4][]; o = new int[][] {{1}, {2}};
 			o = int.class; o = T[].class;
-			p += 1; p >>>= 1; p ^= 1; ++p; p--;");
+			p += 1; p >>>= 1; p ^= 1; ++p; p--; p = - --p;");
 		Assert.Equal ("", errors);
 		Assert.Contains ("p = (((((1 + (2 * 3)) - ((4 / 5) % 6)) << 1) >> 2) >>> 3);", tree);
 		Assert.Contains ("o = ((((!(p <= 1)) && (p >= 2)) || (((p != 3) & (p == 4)) | ((p < 5) ^ (p > 6)))) ? (-p) : (~(+p)));", tree);
@@ -104,7 +106,7 @@ public class ParserTests {
 		Assert.Contains ("o = ((JSharp.JavaArray<JSharp.JavaArray<JSharp.JavaArray<int>>>) JSharp.RuntimeUtil.CreateArray (typeof (int), 1, 3, 4));", tree);
 		Assert.Contains ("o = new JSharp.JavaArray<JSharp.JavaArray<int>> (new JSharp.JavaArray<int>[] { { 1 }, { 2 } });", tree);
 		Assert.Contains ("o = JSharp.Class.FromType (typeof (int)); o = JSharp.Class.FromType (typeof (JSharp.JavaArray<T>));", tree);
-		Assert.Contains ("p += 1; p >>>= 1; p ^= 1; ++p; p--;", tree);
+		Assert.Contains ("p += 1; p >>>= 1; p ^= 1; ++p; p--; p = (- --p);", tree);
 	}
 
 	// Each error once, at its place, and parsing goes on to the next.
@@ -190,6 +192,7 @@ public class ParserTests {
 			"goto a$continue; a$continue: ; } } a$break: ; }", tree);
 		Body ("a: { a: ; }");
 		Assert.Equal ("", errors);
+		Assert.Contains ("while ((p > 0)) { goto c$continue; d$continue: ; c$continue: ; } d$break: ;", Body ("c: d: while (p > 0) continue c;"));
 	}
 
 	[Fact]
@@ -210,12 +213,18 @@ public class ParserTests {
 		string tree = Body (@"o = new Object [] { 2147483647, 5L, 0xFFFFFFFF, 017, 1.5, 1.5f, 2d, 1e3, .5,
 			'a', '\n', '\u0041', ""s\t\""\\"", true, false, null };
 			java.util.List<String> l; Map<K, List<V>> m; Foo<,> g; b = i < n >> 1; b = a < b;
-			switch (p) { default : p = 1; }");
+			switch (p) { default : p = 1; }
+			p = -2147483648; l = -9223372036854775808L;");
 		Assert.Equal ("", errors);
 		Assert.Contains ("{ 2147483647, 5L, -1, 15, 1.5, 1.5f, 2.0, 1000.0, 0.5, 'a', '\\n', 'A', \"s\\t\\\"\\\\\", true, false, null }", tree);
 		Assert.Contains ("java.util.List<String> l; Map<K, List<V>> m; Foo<,> g;", tree);
 		Assert.Contains ("b = (i < (n >> 1)); b = (a < b);", tree);
 		Assert.Contains ("default: { p = 1; }", tree);
+		Assert.Contains ("p = -2147483648; l = -9223372036854775808L;", tree);
+		Assert.Contains ("p = (1 - 0);", Body ("p = 1 - 2147483648;"));
+		Assert.Equal ("T.java(1,36): error CS1021: Integral constant is too large\n", errors.Replace ("\r", ""));
+		Assert.Equal ("", Parse (" // nothing but a comment\n"));
+		Assert.Equal ("", errors);
 		Body ("switch (p) { default p = 1; }");
 		Assert.Equal ("T.java(1,49): error CS1003: Syntax error, `:' expected\n", errors.Replace ("\r", ""));
 	}
@@ -249,15 +258,64 @@ public class ParserTests {
 		Assert.Contains ("private sealed class $$1$ : R { } internal R f = new $$1$ ();", tree);
 	}
 
+	// The class's own methods leave the constructor around it as they found it.
+	[Fact]
+	public void Anonymous_class_in_a_constructor_call ()
+	{
+		string tree = Parse (@"class T { T (final int p) { super (new Object () { public String toString () { return ""x""; } }); }
+			void ok () { } T (final int p, T o) { o.super (new Object () { void f () { } }); } }");
+		Assert.Equal ("", errors);
+		Assert.Contains ("return \"x\"; } } internal T (int p) : base (new $$0$ (p)) { } internal virtual void ok () { } " +
+			"private sealed class $$1$ : Object { private readonly int p; internal virtual void f () { } } internal T (int p, T o) : base (o, new $$1$ (p)) {", tree);
+	}
+
+	// What recovery discards is closed as it would be without the error, and what follows lands where it belongs.
+	[Fact]
+	public void State_after_errors ()
+	{
+		Assert.Equal ("using java.lang; internal class T { } internal class U { internal virtual void ok () { } }",
+			Parse ("class T { int 1; }\nclass U { void ok () { } }"));
+		Assert.Equal ("T.java(1,15): error CS1041: Identifier expected\nT.java(1,18): error CS1003: Syntax error, class or interface declaration expected\n", errors.Replace ("\r", ""));
+		string [,] cases = {
+			{ "for (i++ x; ;) ;", "T.java(1,32): error CS1003: Syntax error, statement expected\nT.java(1,36): error CS1003: Syntax error, statement expected\n" },
+			{ "try { } catch (Exception e) ;", "T.java(1,51): error CS1003: Syntax error, `{' expected\n" },
+			{ "Object o = new Object () { void f () { for (i++ x; ;) ; try { } catch (E e) ; } }; int y = 2;",
+				"T.java(1,71): error CS1003: Syntax error, statement expected\nT.java(1,75): error CS1003: Syntax error, statement expected\n" +
+				"T.java(1,99): error CS1003: Syntax error, `{' expected\n" },
+		};
+		for (int i = 0; i < cases.GetLength (0); i++) {
+			string tree = Parse ("class T { void m () { " + cases [i, 0] + " } void ok () { } }");
+			Assert.Equal (cases [i, 1], errors.Replace ("\r", ""));
+			Assert.EndsWith ("} internal virtual void ok () { } }", tree);
+		}
+		// An error in a nested class's body ends the class there: its closing brace then closes the method,
+		// and the method's the class around it.
+		string [,] nested = {
+			{ "class L { int 1; }", "internal class L { private T this$0; } internal virtual void m () { ; } }",
+				"T.java(1,37): error CS1041: Identifier expected\nT.java(1,38): error CS1003: Syntax error, statement expected\n" +
+				"T.java(1,44): error CS1003: Syntax error, class or interface declaration expected\n" },
+			{ "Object o = new Object () { int 1; }; int y = 2;", "private sealed class $$0$ : Object { } internal virtual void m () { Object o; o = null; } internal int y = 2; }",
+				"T.java(1,54): error CS1003: Syntax error, `)' expected\nT.java(1,73): error CS1003: Syntax error, class or interface declaration expected\n" },
+			{ "Object o = a.new B () { int 1; }; int y = 2;", "private sealed class $$0$ : B { } internal virtual void m () { Object o; o = null; } internal int y = 2; }",
+				"T.java(1,51): error CS1003: Syntax error, `(' expected\nT.java(1,70): error CS1003: Syntax error, class or interface declaration expected\n" },
+		};
+		for (int i = 0; i < nested.GetLength (0); i++) {
+			Assert.EndsWith (nested [i, 1], Parse ("class T { void m () { " + nested [i, 0] + " } }"));
+			Assert.Equal (nested [i, 2], errors.Replace ("\r", ""));
+		}
+	}
+
 	[Fact]
 	public void Modifiers_as_java_means_them ()
 	{
 		string tree = Parse (@"public final class T { protected transient volatile int a; final int b = 1; private int c;
-			synchronized void f () { } final void g () { } static void h () { } native void i (); abstract void j (); }");
+			synchronized void f () { } final void g () { } static void h () { } native void i (); abstract void j ();
+			private interface J { } protected static interface K { } }");
 		Assert.Equal ("", errors);
 		Assert.Contains ("public sealed class T { [System.NonSerialized] protected internal volatile int a; internal readonly int b = 1; private int c;", tree);
 		Assert.Contains ("[System.Runtime.CompilerServices.MethodImpl (System.Runtime.CompilerServices.MethodImplOptions.Synchronized)] internal virtual void f () { }", tree);
 		Assert.Contains ("internal void g () { } internal static void h () { } internal virtual extern void i (); internal abstract void j ();", tree);
+		Assert.Contains ("private interface J { } protected internal interface K { }", tree);
 	}
 
 	// With yacc_verbose_flag 2, each step of the parse is printed.
