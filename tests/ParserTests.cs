@@ -276,21 +276,15 @@ public class ParserTests {
 		Assert.Equal ("using java.lang; internal class T { } internal class U { internal virtual void ok () { } }",
 			Parse ("class T { int 1; }\nclass U { void ok () { } }"));
 		Assert.Equal ("T.java(1,15): error CS1041: Identifier expected\nT.java(1,18): error CS1003: Syntax error, class or interface declaration expected\n", errors.Replace ("\r", ""));
+		// An error in a nested class's body ends the class there: its closing brace then closes the method,
+		// and the method's the class around it, so ok stands outside.
+		string ok = "} internal virtual void ok () { } }";
 		string [,] cases = {
-			{ "for (i++ x; ;) ;", "T.java(1,32): error CS1003: Syntax error, statement expected\nT.java(1,36): error CS1003: Syntax error, statement expected\n" },
-			{ "try { } catch (Exception e) ;", "T.java(1,51): error CS1003: Syntax error, `{' expected\n" },
-			{ "Object o = new Object () { void f () { for (i++ x; ;) ; try { } catch (E e) ; } }; int y = 2;",
+			{ "for (i++ x; ;) ;", ok, "T.java(1,32): error CS1003: Syntax error, statement expected\nT.java(1,36): error CS1003: Syntax error, statement expected\n" },
+			{ "try { } catch (Exception e) ;", ok, "T.java(1,51): error CS1003: Syntax error, `{' expected\n" },
+			{ "Object o = new Object () { void f () { for (i++ x; ;) ; try { } catch (E e) ; } }; int y = 2;", ok,
 				"T.java(1,71): error CS1003: Syntax error, statement expected\nT.java(1,75): error CS1003: Syntax error, statement expected\n" +
 				"T.java(1,99): error CS1003: Syntax error, `{' expected\n" },
-		};
-		for (int i = 0; i < cases.GetLength (0); i++) {
-			string tree = Parse ("class T { void m () { " + cases [i, 0] + " } void ok () { } }");
-			Assert.Equal (cases [i, 1], errors.Replace ("\r", ""));
-			Assert.EndsWith ("} internal virtual void ok () { } }", tree);
-		}
-		// An error in a nested class's body ends the class there: its closing brace then closes the method,
-		// and the method's the class around it.
-		string [,] nested = {
 			{ "class L { int 1; }", "internal class L { private T this$0; } internal virtual void m () { ; } }",
 				"T.java(1,37): error CS1041: Identifier expected\nT.java(1,38): error CS1003: Syntax error, statement expected\n" +
 				"T.java(1,44): error CS1003: Syntax error, class or interface declaration expected\n" },
@@ -299,9 +293,9 @@ public class ParserTests {
 			{ "Object o = a.new B () { int 1; }; int y = 2;", "private sealed class $$0$ : B { } internal virtual void m () { Object o; o = null; } internal int y = 2; }",
 				"T.java(1,51): error CS1003: Syntax error, `(' expected\nT.java(1,70): error CS1003: Syntax error, class or interface declaration expected\n" },
 		};
-		for (int i = 0; i < nested.GetLength (0); i++) {
-			Assert.EndsWith (nested [i, 1], Parse ("class T { void m () { " + nested [i, 0] + " } }"));
-			Assert.Equal (nested [i, 2], errors.Replace ("\r", ""));
+		for (int i = 0; i < cases.GetLength (0); i++) {
+			Assert.EndsWith (cases [i, 1], Parse ("class T { void m () { " + cases [i, 0] + " } void ok () { } }"));
+			Assert.Equal (cases [i, 2], errors.Replace ("\r", ""));
 		}
 	}
 
