@@ -58,6 +58,9 @@ public partial class JSharpParser {
 				}
 				if (Lookup (yyRindex, state, yyToken, out n)) {
 					n = yyTable [n];
+				} else if (errorFlag != 3 && !Lookup (yySindex, state, yyErrorCode, out n) && (n = SoleReduction (state)) != 0) {
+					// byacc keeps no default reduction in a state that also shifts; taking it when
+					// the state has no error rule lets the enclosing construct's error rule take the error.
 				} else if (errorFlag == 3) {
 					// Still recovering: drop the token that cannot follow.
 					if (yyToken == 0)
@@ -127,6 +130,20 @@ public partial class JSharpParser {
 		lval = yyToken > 0 ? yyLex.value () : null;
 		if (debug != null)
 			debug.lex (state, yyToken, yyname (yyToken), lval);
+	}
+
+	// The rule that the state reduces by on every token that it reduces on, or 0.
+	static int SoleReduction (int state)
+	{
+		int rule = 0, n;
+		for (int token = 0; token < yyNames.Length; token++) {
+			if (!Lookup (yyRindex, state, token, out n))
+				continue;
+			if (rule != 0 && yyTable [n] != rule)
+				return 0;
+			rule = yyTable [n];
+		}
+		return rule;
 	}
 
 	static bool Lookup (int [] index, int row, int symbol, out int n)

@@ -235,7 +235,7 @@ public class ParserTests {
 		Parse ("class T {\n\tString s = \"ab;\n\t# int x = 3000000000; char c = '';\n}\n/* open");
 		Assert.Equal ("T.java(2,17): error CS1010: Newline in constant\n" +
 			"T.java(3,2): error CS1056: Unexpected character `#'\n" +
-			"T.java(3,4): error CS1003: Syntax error, expression expected\n" +
+			"T.java(3,4): error CS1003: Syntax error, `,' or `;' expected\n" +
 			"T.java(3,12): error CS1021: Integral constant is too large\n" +
 			"T.java(3,33): error CS1011: Empty character literal\n" +
 			"T.java(5,8): error CS1035: End-of-file found, '*/' expected\n", errors.Replace ("\r", ""));
@@ -273,11 +273,9 @@ public class ParserTests {
 	[Fact]
 	public void State_after_errors ()
 	{
-		Assert.Equal ("using java.lang; internal class T { } internal class U { internal virtual void ok () { } }",
+		Assert.Equal ("using java.lang; internal class T { internal virtual void $$0$ (); } internal class U { internal virtual void ok () { } }",
 			Parse ("class T { int 1; }\nclass U { void ok () { } }"));
-		Assert.Equal ("T.java(1,15): error CS1041: Identifier expected\nT.java(1,18): error CS1003: Syntax error, class or interface declaration expected\n", errors.Replace ("\r", ""));
-		// An error in a nested class's body ends the class there: its closing brace then closes the method,
-		// and the method's the class around it, so ok stands outside.
+		Assert.Equal ("T.java(1,15): error CS1041: Identifier expected\n", errors.Replace ("\r", ""));
 		string ok = "} internal virtual void ok () { } }";
 		string [,] cases = {
 			{ "for (i++ x; ;) ;", ok, "T.java(1,32): error CS1003: Syntax error, statement expected\nT.java(1,36): error CS1003: Syntax error, statement expected\n" },
@@ -285,13 +283,11 @@ public class ParserTests {
 			{ "Object o = new Object () { void f () { for (i++ x; ;) ; try { } catch (E e) ; } }; int y = 2;", ok,
 				"T.java(1,71): error CS1003: Syntax error, statement expected\nT.java(1,75): error CS1003: Syntax error, statement expected\n" +
 				"T.java(1,99): error CS1003: Syntax error, `{' expected\n" },
-			{ "class L { int 1; }", "internal class L { private T this$0; } internal virtual void m () { ; } }",
-				"T.java(1,37): error CS1041: Identifier expected\nT.java(1,38): error CS1003: Syntax error, statement expected\n" +
-				"T.java(1,44): error CS1003: Syntax error, class or interface declaration expected\n" },
-			{ "Object o = new Object () { int 1; }; int y = 2;", "private sealed class $$0$ : Object { } internal virtual void m () { Object o; o = null; } internal int y = 2; }",
-				"T.java(1,54): error CS1003: Syntax error, `)' expected\nT.java(1,73): error CS1003: Syntax error, class or interface declaration expected\n" },
-			{ "Object o = a.new B () { int 1; }; int y = 2;", "private sealed class $$0$ : B { } internal virtual void m () { Object o; o = null; } internal int y = 2; }",
-				"T.java(1,51): error CS1003: Syntax error, `(' expected\nT.java(1,70): error CS1003: Syntax error, class or interface declaration expected\n" },
+			{ "class L { int 1; }", "internal class L { private T this$0; internal virtual void $$0$ (); } internal virtual void m () { " + ok,
+				"T.java(1,37): error CS1041: Identifier expected\n" },
+			{ "Object o = new Object () { int 1; }; int y = 2;", "{ internal virtual void $$1$ (); } internal virtual void m () { Object o; o = new $$0$ (); int y; y = 2; " + ok,
+				"T.java(1,54): error CS1041: Identifier expected\n" },
+			{ "Object o = a.new B () { int 1; }; int y = 2;", "o = new $$0$ (a); int y; y = 2; " + ok, "T.java(1,51): error CS1041: Identifier expected\n" },
 		};
 		for (int i = 0; i < cases.GetLength (0); i++) {
 			Assert.EndsWith (cases [i, 1], Parse ("class T { void m () { " + cases [i, 0] + " } void ok () { } }"));
