@@ -83,6 +83,21 @@ public partial class JSharpParser {
 		return current_class is Interface ? mods | 0x401 : mods;
 	}
 
+	// Only the static initializer makes a static constructor: Java has no static constructor to write.
+	int NotStatic (int mods)
+	{
+		if ((mods & 8) != 0)
+			Report.Error (106, modifier_location, "The modifier `static' is not valid for this item");
+		return mods & ~8;
+	}
+
+	// An inner class's constructors take this$0 first, so this (...) hands its own on.
+	Expression OuterParameter (Location loc)
+	{
+		Class c = current_class as Class;
+		return c != null && c.IsInner ? new MemberName ("this$0", loc).GetTypeExpression () : null;
+	}
+
 	static int DimsCount (MethodDeclarator md)
 	{
 		return md.Dims == null ? 0 : md.Dims.Length / 2;
@@ -242,8 +257,11 @@ public partial class JSharpParser {
 
 	// The rules take `outer.super (...)' with a name before the dot only as an error: as a
 	// constructor's first statement it is the explicit constructor call all the same.
-	Statement OuterSuper (object name, object args, object loc)
+	Statement OuterSuper (object name, object args, object loc, object token)
 	{
+		// The error rule took the token after the call, which only a `;' may be.
+		if (yyToken != Token.SEMICOLON)
+			return ErrorStatement (token, "`;' expected");
 		if (current_constructor == null || current_constructor.Initializer != null || current_block != top_current_block || current_block.Used)
 			return ErrorStatement (loc, CallFirst);
 		current_constructor.Initializer = BuildExplicitConstructorArguments (((MemberName) name).GetTypeExpression (), (ArrayList) args, (Location) loc);

@@ -219,21 +219,22 @@ namespace Mono.JSharp
             {
                 MemberName name2 = null;
                 DeclSpace parent = this.current_class.Parent;
-                List<string> list = new List<string>();
+                // Each enclosing type keeps its type arguments, as the this$0 parameter's type does.
+                List<DeclSpace> list = new List<DeclSpace>();
                 while (parent.Parent != null)
                 {
-                    list.Add(parent.Basename);
+                    list.Add(parent);
                     parent = parent.Parent;
                 }
                 list.Reverse();
-                foreach (string str in list)
+                foreach (DeclSpace type in list)
                 {
                     if (name2 == null)
                     {
-                        name2 = new MemberName(str, class2.Location);
+                        name2 = new MemberName(type.Basename, type.MemberName.TypeArguments, class2.Location);
                         continue;
                     }
-                    name2 = new MemberName(name2, str, class2.Location);
+                    name2 = new MemberName(name2, type.Basename, type.MemberName.TypeArguments, class2.Location);
                 }
                 // An inner class with no named enclosing type is treated as an internal error.
                 if (name2 == null)
@@ -616,6 +617,11 @@ namespace Mono.JSharp
         private Constructor BuildConstructor(int mod, MemberName name, ArrayList parameter_list, Attributes attrs)
         {
             bool isDefault = false;
+            // A method written without its return type is taken for a constructor.
+            if (name.Name != this.current_class.Basename)
+            {
+                Report.Error(1520, name.Location, "Class, struct, or interface method must have a return type");
+            }
             Class current_class = this.current_class as Class;
             // When the class is inner, mod has bit 8 clear and the parent is a Class, "this$0" is
             // prepended as parameter 0. This matches the outer instance that AssembleArguments and
@@ -788,9 +794,9 @@ namespace Mono.JSharp
             this.current_block = new Block(this.current_block, lt.Location, this.lexer.Location);
             this.current_block.AddStatement(stmt);
             stmt.AddContinueLabel(LabeledStatement.CreateContinueLabel(lt.Value, lt.Location));
-            // The break label is placed after the statement only for blocks and loops, so `break
-            // label` exits past them.
-            if ((stmt is Block) || (stmt is LoopStatement))
+            // The break label is placed after the statement only for those that can hold a `break
+            // label` (blocks, loops, if, switch, try and synchronized), so it exits past them.
+            if ((stmt is Block) || (stmt is LoopStatement) || (stmt is If) || (stmt is Switch) || (stmt is Try) || (stmt is Lock))
             {
                 LabeledStatement statement = LabeledStatement.CreateBreakLabel(lt.Value, lt.Location);
                 if (this.current_block.AddLabel(statement))

@@ -409,14 +409,14 @@ constructor_declaration
 
 constructor_header
 	: simple_name OPEN_PARENS CLOSE_PARENS throws	{ $$ = BuildConstructor (0, (MemberName) $1, null, null); }
-	| modifiers simple_name OPEN_PARENS CLOSE_PARENS throws	{ $$ = BuildConstructor ((int) $1, (MemberName) $2, null, null); }
+	| modifiers simple_name OPEN_PARENS CLOSE_PARENS throws	{ $$ = BuildConstructor (NotStatic ((int) $1), (MemberName) $2, null, null); }
 	| simple_name OPEN_PARENS formal_parameter_list CLOSE_PARENS throws
 	  {
 		$$ = BuildConstructor (0, (MemberName) $1, (ArrayList) $3, null);
 	  }
 	| modifiers simple_name OPEN_PARENS formal_parameter_list CLOSE_PARENS throws
 	  {
-		$$ = BuildConstructor ((int) $1, (MemberName) $2, (ArrayList) $4, null);
+		$$ = BuildConstructor (NotStatic ((int) $1), (MemberName) $2, (ArrayList) $4, null);
 	  }
 	;
 
@@ -438,11 +438,11 @@ constructor_block_end
 explicit_constructor_invocation
 	: THIS OPEN_PARENS CLOSE_PARENS SEMICOLON
 	  {
-		current_constructor.Initializer = new ConstructorThisInitializer (null, (Location) $1);
+		current_constructor.Initializer = new ConstructorThisInitializer (AssembleArguments (null, OuterParameter ((Location) $1), null), (Location) $1);
 	  }
 	| THIS OPEN_PARENS argument_list CLOSE_PARENS SEMICOLON
 	  {
-		current_constructor.Initializer = new ConstructorThisInitializer ((ArrayList) $3, (Location) $1);
+		current_constructor.Initializer = new ConstructorThisInitializer (AssembleArguments (null, OuterParameter ((Location) $1), (ArrayList) $3), (Location) $1);
 	  }
 	| SUPER OPEN_PARENS CLOSE_PARENS SEMICOLON
 	  {
@@ -632,8 +632,8 @@ expression_statement
 	| name DOT SUPER error		{ $$ = ErrorStatement ($4, "`(' expected"); }
 	| name DOT SUPER OPEN_PARENS error	{ $$ = ErrorStatement ($5, "`)' expected"); }
 	| name DOT SUPER OPEN_PARENS argument_list error	{ $$ = ErrorStatement ($6, "`)' expected"); }
-	| name DOT SUPER OPEN_PARENS argument_list CLOSE_PARENS error	{ $$ = OuterSuper ($1, $5, $3); }
-	| name DOT SUPER OPEN_PARENS CLOSE_PARENS error	{ $$ = OuterSuper ($1, null, $3); }
+	| name DOT SUPER OPEN_PARENS argument_list CLOSE_PARENS error	{ $$ = OuterSuper ($1, $5, $3, $7); }
+	| name DOT SUPER OPEN_PARENS CLOSE_PARENS error	{ $$ = OuterSuper ($1, null, $3, $6); }
 	;
 
 statement_expression

@@ -50,7 +50,8 @@ public static class JavaModifiers {
 	public static int ToClassModifier (ref Attributes attrs, int mods, bool has_parent, Location loc)
 	{
 		mods = Check (mods, PUBLIC | FINAL | ABSTRACT | INTERFACE | (has_parent || (mods & INTERFACE) != 0 ? PRIVATE | PROTECTED | STATIC : 0), loc);
-		return Access (mods) | If (mods, FINAL, Modifiers.SEALED) | If (mods, ABSTRACT, Modifiers.ABSTRACT);
+		// An interface is abstract already, and C# allows no `abstract' on one.
+		return Access (mods) | If (mods, FINAL, Modifiers.SEALED) | ((mods & (ABSTRACT | INTERFACE)) == ABSTRACT ? Modifiers.ABSTRACT : 0);
 	}
 
 	public static int ToFieldModifier (ref Attributes attrs, int mods, Location loc)

@@ -126,7 +126,8 @@ public class Tokenizer : yyParser.yyInput {
 			row = col = 1;
 		}
 		for (; lpos < p; lpos++) {
-			if (text [lpos] == '\n') {
+			// Java ends a line at LF, CR or CR LF.
+			if (text [lpos] == '\n' || text [lpos] == '\r' && Ch (lpos + 1) != '\n') {
 				row++;
 				col = 1;
 			} else {
@@ -147,7 +148,7 @@ public class Tokenizer : yyParser.yyInput {
 		for (;;) {
 			char c = Ch (p);
 			if (c == '/' && Ch (p + 1) == '/') {
-				p = text.IndexOf ('\n', p);
+				p = text.IndexOfAny (new [] { '\n', '\r' }, p);
 				if (p < 0)
 					return text.Length;
 			} else if (c == '/' && Ch (p + 1) == '*') {

@@ -103,7 +103,7 @@ public partial class JSharpParser {
 			int lhs = yyLhs [n];
 			if (state == 0 && lhs == 0) {
 				if (debug != null)
-					debug.shift (0, yyFinal, errorFlag - 1);
+					debug.shift (0, yyFinal, errorFlag > 0 ? errorFlag : -1);
 				state = yyFinal;
 				Push (ref states, ref vals, ref saved, ref top, state, yyVal, before);
 				Read (yyLex, state, ref lval);
@@ -115,8 +115,9 @@ public partial class JSharpParser {
 				continue;
 			}
 			state = Lookup (yyGindex, lhs, state, out n) ? yyTable [n] : yyDgoto [lhs];
+			// A goto shifts no token: as many are left to recover as before.
 			if (debug != null)
-				debug.shift (states [top], state, errorFlag - 1);
+				debug.shift (states [top], state, errorFlag > 0 ? errorFlag : -1);
 			Push (ref states, ref vals, ref saved, ref top, state, yyVal, before);
 		}
 	}

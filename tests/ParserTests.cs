@@ -138,17 +138,20 @@ public class ParserTests {
 	[Fact]
 	public void Inner_classes_hold_their_outer_instance ()
 	{
-		string tree = Parse (@"class O { class I { class J { Object f () { return O.this; } } I (int x) { } }
+		string tree = Parse (@"class O { class I { class J { Object f () { return O.this; } } I (int x) { } I () { this (1); } }
 			static class S { S () { } } interface K { class C { } } void m (O o) { I i = o.new I (1); } }
 			class D extends O.I { D (O o) { o.super (2); } }");
 		Assert.Equal ("", errors);
 		Assert.Contains ("internal class I { private O this$0; internal class J { private O.I this$0;", tree);
 		Assert.Contains ("return this.this$0.this$0;", tree);
-		Assert.Contains ("internal I (O this$0, int x) { }", tree);
+		Assert.Contains ("internal I (O this$0, int x) { } internal I (O this$0) : this (this$0, 1) { }", tree);
 		Assert.Contains ("internal class S { internal S () { } }", tree);
 		Assert.Contains ("internal class C { }", tree);
 		Assert.Contains ("i = new I (o, 1);", tree);
 		Assert.Contains ("internal D (O o) : base (o, 2) {", tree);
+		Assert.Contains ("internal class J { private G<X>.I this$0;", Parse ("class G<X> { class I { class J { } } }"));
+		Assert.Contains ("internal D (O o) { ; int x;", Parse ("class D extends O.I { D (O o) { o.super () int x; } }"));
+		Assert.Contains ("T.java(1,44): error CS1003: Syntax error, `;' expected", errors);
 	}
 
 	[Fact]
@@ -190,6 +193,8 @@ public class ParserTests {
 		Assert.Equal ("", errors);
 		Assert.Contains ("{ { for (; ; ) { { while ((p > 0)) { if ((p == 1)) goto a$break; goto b$continue; b$continue: ; } b$break: ; } " +
 			"goto a$continue; a$continue: ; } } a$break: ; }", tree);
+		// A labeled switch, if or try is left by its break label too.
+		Assert.Contains ("switch (p) { case 1: { goto s$break; } } s$break: ;", Body ("s: switch (p) { case 1: break s; }"));
 		Body ("a: { a: ; }");
 		Assert.Equal ("", errors);
 		Assert.Contains ("while ((p > 0)) { goto c$continue; d$continue: ; c$continue: ; } d$break: ;", Body ("c: d: while (p > 0) continue c;"));
@@ -205,6 +210,10 @@ public class ParserTests {
 		Parse ("private class T { transient void f () { } }");
 		Assert.Contains ("T.java(1,9): error CS0106: The modifier `private' is not valid for this item", errors);
 		Assert.Contains ("error CS0106: The modifier `transient' is not valid for this item", errors);
+		// A method without its return type, or a static constructor, is no constructor of the class.
+		Parse ("class T { U () { } static T () { } }");
+		Assert.Equal ("T.java(1,11): error CS1520: Class, struct, or interface method must have a return type\n" +
+			"T.java(1,20): error CS0106: The modifier `static' is not valid for this item\n", errors.Replace ("\r", ""));
 	}
 
 	[Fact]
@@ -239,6 +248,9 @@ public class ParserTests {
 			"T.java(3,12): error CS1021: Integral constant is too large\n" +
 			"T.java(3,33): error CS1011: Empty character literal\n" +
 			"T.java(5,8): error CS1035: End-of-file found, '*/' expected\n", errors.Replace ("\r", ""));
+		// A lone CR ends a line, and a // comment, as LF does.
+		Assert.Contains ("internal int x = 1;", Parse ("class T {\r\t// c\r\tint x = 1;\r\tint y = 2 3;\r}\r"));
+		Assert.StartsWith ("T.java(4,12): error CS1003", errors);
 	}
 
 	// Captured: the final locals around the class, then the final parameters that no local hides.
@@ -300,12 +312,12 @@ public class ParserTests {
 	{
 		string tree = Parse (@"public final class T { protected transient volatile int a; final int b = 1; private int c;
 			synchronized void f () { } final void g () { } static void h () { } native void i (); abstract void j ();
-			private interface J { } protected static interface K { } }");
+			private interface J { } protected static interface K { } abstract interface L { } }");
 		Assert.Equal ("", errors);
 		Assert.Contains ("public sealed class T { [System.NonSerialized] protected internal volatile int a; internal readonly int b = 1; private int c;", tree);
 		Assert.Contains ("[System.Runtime.CompilerServices.MethodImpl (System.Runtime.CompilerServices.MethodImplOptions.Synchronized)] internal virtual void f () { }", tree);
 		Assert.Contains ("internal void g () { } internal static void h () { } internal virtual extern void i (); internal abstract void j ();", tree);
-		Assert.Contains ("private interface J { } protected internal interface K { }", tree);
+		Assert.Contains ("private interface J { } protected internal interface K { } internal interface L { }", tree);
 	}
 
 	// With yacc_verbose_flag 2, each step of the parse is printed.
@@ -326,6 +338,8 @@ public class ParserTests {
 		Assert.Contains ("reading CLASS", trace);
 		Assert.Contains ("rule (37) identifier : IDENTIFIER", trace);
 		Assert.Contains ("discard", trace);
+		// A goto after the error shifts no token, so the count stays at 3.
+		Assert.Matches ("type_declaration : class_declaration\r?\nshift\t[^\n]*\t3 left to recover", trace);
 		Assert.Contains ("accept", trace);
 	}
 }
