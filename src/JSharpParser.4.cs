@@ -86,9 +86,7 @@ public partial class JSharpParser {
 	// Only the static initializer makes a static constructor: Java has no static constructor to write.
 	int NotStatic (int mods)
 	{
-		if ((mods & 8) != 0)
-			Report.Error (106, modifier_location, "The modifier `static' is not valid for this item");
-		return mods & ~8;
+		return JavaModifiers.Check (mods, ~8, modifier_location);
 	}
 
 	// An inner class's constructors take this$0 first, so this (...) hands its own on.

@@ -10,7 +10,7 @@ public static class JavaModifiers {
 	static readonly string [] names = { "public", "private", "protected", "static", "final", "synchronized",
 		"volatile", "transient", "native", null, "abstract" };
 
-	static int Check (int mods, int allowed, Location loc)
+	internal static int Check (int mods, int allowed, Location loc)
 	{
 		for (int i = 0; i < names.Length; i++)
 			if ((mods & ~allowed & (1 << i)) != 0)
