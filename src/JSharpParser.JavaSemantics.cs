@@ -18,7 +18,7 @@ public partial class JSharpParser {
 		Method m = null;
 		LocatedToken t = new LocatedToken (ll, "$InstanceInitializer$");
 		MethodDeclarator decl = new MethodDeclarator (t, Mono.CSharp.Parameters.EmptyReadOnlyParameters, null);
-		m = BuildMethod (Mono.CSharp.TypeManager.system_void_expr, 2, decl, null);
+		m = BuildMethod (Mono.CSharp.TypeManager.system_void_expr, JavaModifiers.PRIVATE, decl, null);
 
 		BeforeBlockStatements (ll);
 		
@@ -37,7 +37,7 @@ public partial class JSharpParser {
 		// A class without constructors gets an empty one so the initializer still runs.
 		if ((current_container.InstanceConstructors == null) ||
 		    (current_container.InstanceConstructors.Count == 0)) {
-			Constructor c = BuildConstructor (1, current_class.MemberName, null, null);
+			Constructor c = BuildConstructor (JavaModifiers.PUBLIC, current_class.MemberName, null, null);
 			BeforeBlockStatements (current_class.Location);
 			c.Block = (ToplevelBlock) AfterBlockStatements (current_class.Location);
 			current_container.AddConstructor (c);

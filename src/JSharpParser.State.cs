@@ -80,13 +80,13 @@ public partial class JSharpParser {
 	// An interface's methods are public and abstract whether written or not.
 	int MethodModifiers (int mods)
 	{
-		return current_class is Interface ? mods | 0x401 : mods;
+		return current_class is Interface ? mods | JavaModifiers.PUBLIC | JavaModifiers.ABSTRACT : mods;
 	}
 
 	// Only the static initializer makes a static constructor: Java has no static constructor to write.
 	int NotStatic (int mods)
 	{
-		return JavaModifiers.Check (mods, ~8, modifier_location);
+		return JavaModifiers.Check (mods, ~JavaModifiers.STATIC, modifier_location);
 	}
 
 	// An inner class's constructors take this$0 first, so this (...) hands its own on.

@@ -21,12 +21,12 @@ namespace Mono.JSharp
 
         public static void Error_ParameterModifierNotValid(Location loc)
         {
-            Report.Error(0x277, loc, "The modifiers `ref' and `out' are not valid in this context");
+            Report.Error(631, loc, "The modifiers `ref' and `out' are not valid in this context");
         }
 
         private void syntax_error(Location l, string msg)
         {
-            Report.Error(0x3eb, l, "Syntax error, " + msg);
+            Report.Error(1003, l, "Syntax error, " + msg);
         }
 
         private void note(string s)
@@ -35,9 +35,9 @@ namespace Mono.JSharp
 
         private static void CheckToken(int error, int yyToken, string msg, Location loc)
         {
-            // Only tokens 0x101 and 0x102 get the "is a keyword" suffix. The name comes from
+            // Only the tokens ABSTRACT and ASSERT get the "is a keyword" suffix. The name comes from
             // yyNames in lower case.
-            if ((yyToken >= 0x101) && (yyToken <= 0x102))
+            if ((yyToken >= Token.ABSTRACT) && (yyToken <= Token.ASSERT))
             {
                 Report.Error(error, loc, "{0}: `{1}' is a keyword", msg, yyNames[yyToken].ToLower());
             }
@@ -49,7 +49,7 @@ namespace Mono.JSharp
 
         private void CheckIdentifierToken(int yyToken, Location loc)
         {
-            CheckToken(0x411, yyToken, "Identifier expected", loc);
+            CheckToken(1041, yyToken, "Identifier expected", loc);
         }
 
         private Location GetLocation(object obj)
@@ -208,7 +208,7 @@ namespace Mono.JSharp
             // [B, A], reversed to A.B.
             bool has_parent = this.current_class.Parent != null;
             int mod = JavaModifiers.ToClassModifier(ref attrs, mod_flags, has_parent, location);
-            JavaClass class2 = new JavaClass(this.current_namespace, this.current_class, this.MakeName(name), mod, (mod_flags & 8) != 0, attrs);
+            JavaClass class2 = new JavaClass(this.current_namespace, this.current_class, this.MakeName(name), mod, (mod_flags & JavaModifiers.STATIC) != 0, attrs);
             this.PushType(class2, false);
             if ((bases != null) && (bases.Count > 0))
             {
@@ -246,7 +246,7 @@ namespace Mono.JSharp
                 declarators.Add(item);
                 // This runs after PushType, so the field is added to the new class, not to its
                 // outer one.
-                this.DeclareFields(2, name2.GetTypeExpression(), declarators, null);
+                this.DeclareFields(JavaModifiers.PRIVATE, name2.GetTypeExpression(), declarators, null);
             }
             return class2;
         }
@@ -444,7 +444,7 @@ namespace Mono.JSharp
                 base2.Initializer = expression2;
                 if ((base2 is Const) && (expression2 == null))
                 {
-                    Report.Error(0x91, declarator.Identifier.Location, "A const field requires a value to be provided");
+                    Report.Error(145, declarator.Identifier.Location, "A const field requires a value to be provided");
                 }
                 this.current_container.AddField(base2);
             }
@@ -535,7 +535,7 @@ namespace Mono.JSharp
                     New new2 = new New(varType, arguments, varType.Location);
                     return new2;
                 }
-                Report.Error(0x26e, decl.Identifier.Location, "Can only use array initializer expressions to assign to array types. Try using a new expression instead.");
+                Report.Error(622, decl.Identifier.Location, "Can only use array initializer expressions to assign to array types. Try using a new expression instead.");
                 return new NullLiteral(varType.Location);
             }
             return (Expression) decl.ExpressionOrArrayList;
@@ -626,7 +626,7 @@ namespace Mono.JSharp
             // When the class is inner, mod has bit 8 clear and the parent is a Class, "this$0" is
             // prepended as parameter 0. This matches the outer instance that AssembleArguments and
             // BuildExplicitConstructorArguments put first. The caller's list is modified in place.
-            if (((current_class != null) && current_class.IsInner) && ((mod & 8) == 0))
+            if (((current_class != null) && current_class.IsInner) && ((mod & JavaModifiers.STATIC) == 0))
             {
                 Class parent = current_class.Parent as Class;
                 if (parent != null)

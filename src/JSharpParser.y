@@ -190,16 +190,16 @@ modifiers
 	;
 
 modifier
-	: PUBLIC		{ $$ = Modifier (1, $1); }
-	| PROTECTED		{ $$ = Modifier (4, $1); }
-	| PRIVATE		{ $$ = Modifier (2, $1); }
-	| FINAL			{ $$ = Modifier (0x10, $1); }
-	| ABSTRACT		{ $$ = Modifier (0x400, $1); }
-	| STATIC		{ $$ = Modifier (8, $1); }
-	| NATIVE		{ $$ = Modifier (0x100, $1); }
-	| SYNCHRONIZED		{ $$ = Modifier (0x20, $1); }
-	| TRANSIENT		{ $$ = Modifier (0x80, $1); }
-	| VOLATILE		{ $$ = Modifier (0x40, $1); }
+	: PUBLIC		{ $$ = Modifier (JavaModifiers.PUBLIC, $1); }
+	| PROTECTED		{ $$ = Modifier (JavaModifiers.PROTECTED, $1); }
+	| PRIVATE		{ $$ = Modifier (JavaModifiers.PRIVATE, $1); }
+	| FINAL			{ $$ = Modifier (JavaModifiers.FINAL, $1); }
+	| ABSTRACT		{ $$ = Modifier (JavaModifiers.ABSTRACT, $1); }
+	| STATIC		{ $$ = Modifier (JavaModifiers.STATIC, $1); }
+	| NATIVE		{ $$ = Modifier (JavaModifiers.NATIVE, $1); }
+	| SYNCHRONIZED		{ $$ = Modifier (JavaModifiers.SYNCHRONIZED, $1); }
+	| TRANSIENT		{ $$ = Modifier (JavaModifiers.TRANSIENT, $1); }
+	| VOLATILE		{ $$ = Modifier (JavaModifiers.VOLATILE, $1); }
 	;
 
 /* StartClass keeps the blocks and the member around a class declared inside a method. */
@@ -394,7 +394,7 @@ method_body
 static_initializer
 	: static
 	  {
-		$$ = BuildConstructor (8, current_class.MemberName, null, null);
+		$$ = BuildConstructor (JavaModifiers.STATIC, current_class.MemberName, null, null);
 	  }
 	  staticable_constructor_body	{ EndMethod ((Constructor) $2, $3); }
 	;
@@ -462,26 +462,26 @@ explicit_constructor_invocation
 	  }
 	;
 
-/* 0x200 is Java's interface flag: a member interface takes the modifiers of a member class. */
+/* With Java's interface flag, a member interface takes the modifiers of a member class. */
 interface_declaration
 	: INTERFACE simple_name
 	  {
-		CreateAndPushInterface (0x200, (MemberName) $2, null, null, (Location) $1);
+		CreateAndPushInterface (JavaModifiers.INTERFACE, (MemberName) $2, null, null, (Location) $1);
 	  }
 	  interface_body		{ PopType (); }
 	| modifiers INTERFACE simple_name
 	  {
-		CreateAndPushInterface ((int) $1 | 0x200, (MemberName) $3, null, null, (Location) $2);
+		CreateAndPushInterface ((int) $1 | JavaModifiers.INTERFACE, (MemberName) $3, null, null, (Location) $2);
 	  }
 	  interface_body		{ PopType (); }
 	| INTERFACE simple_name extends_interfaces
 	  {
-		CreateAndPushInterface (0x200, (MemberName) $2, (ArrayList) $3, null, (Location) $1);
+		CreateAndPushInterface (JavaModifiers.INTERFACE, (MemberName) $2, (ArrayList) $3, null, (Location) $1);
 	  }
 	  interface_body		{ PopType (); }
 	| modifiers INTERFACE simple_name extends_interfaces
 	  {
-		CreateAndPushInterface ((int) $1 | 0x200, (MemberName) $3, (ArrayList) $4, null, (Location) $2);
+		CreateAndPushInterface ((int) $1 | JavaModifiers.INTERFACE, (MemberName) $3, (ArrayList) $4, null, (Location) $2);
 	  }
 	  interface_body		{ PopType (); }
 	| INTERFACE identifier error	{ syntax_error (GetLocation ($3), "`{' expected"); }

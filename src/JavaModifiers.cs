@@ -5,7 +5,7 @@ namespace Mono.JSharp {
 
 // Turns Java's modifiers, as JVM access flags, into the C# modifiers of each kind of member.
 public static class JavaModifiers {
-	const int PUBLIC = 1, PRIVATE = 2, PROTECTED = 4, STATIC = 8, FINAL = 0x10, SYNCHRONIZED = 0x20,
+	internal const int PUBLIC = 1, PRIVATE = 2, PROTECTED = 4, STATIC = 8, FINAL = 0x10, SYNCHRONIZED = 0x20,
 		VOLATILE = 0x40, TRANSIENT = 0x80, NATIVE = 0x100, INTERFACE = 0x200, ABSTRACT = 0x400;
 	static readonly string [] names = { "public", "private", "protected", "static", "final", "synchronized",
 		"volatile", "transient", "native", null, "abstract" };
