@@ -33,7 +33,7 @@ public partial class JSharpParser {
 		public Parameters current_local_parameters;
 		public Constructor current_constructor;
 		public MemberCore anonymous_host;
-		public int anonymous_classes;
+		public int oob_depth;
 	}
 
 	Saved Save ()
@@ -46,7 +46,7 @@ public partial class JSharpParser {
 		s.current_local_parameters = current_local_parameters;
 		s.current_constructor = current_constructor;
 		s.anonymous_host = anonymous_host;
-		s.anonymous_classes = oob_stack.Count;
+		s.oob_depth = oob_stack.Count;
 		return s;
 	}
 
@@ -60,7 +60,7 @@ public partial class JSharpParser {
 		current_local_parameters = s.current_local_parameters;
 		current_constructor = s.current_constructor;
 		anonymous_host = s.anonymous_host;
-		while (oob_stack.Count > s.anonymous_classes)
+		while (oob_stack.Count > s.oob_depth)
 			oob_stack.Pop ();
 	}
 
@@ -195,12 +195,12 @@ public partial class JSharpParser {
 		current_block = block ?? new Block (null);
 		current_local_parameters = parameters ?? Parameters.EmptyReadOnlyParameters;
 		AnonymousClass cls = create ();
-		object top = oob_stack.Pop ();
+		object top_block = oob_stack.Pop ();
 		oob_stack.Pop ();
 		oob_stack.Pop ();
 		oob_stack.Push (parameters);
 		oob_stack.Push (block);
-		oob_stack.Push (top);
+		oob_stack.Push (top_block);
 		oob_stack.Push (current_constructor);
 		oob_stack.Push (anonymous_host);
 		return cls;
@@ -289,10 +289,10 @@ public partial class JSharpParser {
 
 	Method ErrorMethod (object token)
 	{
-		return BuildMethod (TypeManager.system_void_expr, 0, new MethodDeclarator (Identifier (token), null), null);
+		return BuildMethod (TypeManager.system_void_expr, 0, new MethodDeclarator (ErrorIdentifier (token), null), null);
 	}
 
-	LocatedToken Identifier (object token)
+	LocatedToken ErrorIdentifier (object token)
 	{
 		CheckIdentifierToken (yyToken, GetLocation (token));
 		return new LocatedToken (GetLocation (token), GetUniqueName ());

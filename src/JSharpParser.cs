@@ -171,14 +171,14 @@ namespace Mono.JSharp
         /// </summary>
         private MemberName MakeName(MemberName class_name)
         {
-            Namespace namespace2 = this.current_namespace.NS;
+            Namespace ns = this.current_namespace.NS;
             if (this.current_container.Name.Length != 0)
             {
                 return new MemberName(this.current_container.MemberName, class_name);
             }
-            if (namespace2.Name.Length != 0)
+            if (ns.Name.Length != 0)
             {
-                return new MemberName(namespace2.MemberName, class_name);
+                return new MemberName(ns.MemberName, class_name);
             }
             return class_name;
         }
@@ -192,9 +192,9 @@ namespace Mono.JSharp
             }
             if (interfaces != null)
             {
-                foreach (MemberName name2 in interfaces)
+                foreach (MemberName iface in interfaces)
                 {
-                    bases.Add(name2.GetTypeExpression());
+                    bases.Add(iface.GetTypeExpression());
                 }
             }
             return this.CreateAndPushClass(mod_flags, name, bases, attrs, location);
@@ -208,47 +208,47 @@ namespace Mono.JSharp
             // [B, A], reversed to A.B.
             bool has_parent = this.current_class.Parent != null;
             int mod = JavaModifiers.ToClassModifier(ref attrs, mod_flags, has_parent, location);
-            JavaClass class2 = new JavaClass(this.current_namespace, this.current_class, this.MakeName(name), mod, (mod_flags & JavaModifiers.STATIC) != 0, attrs);
-            this.PushType(class2, false);
+            JavaClass cls = new JavaClass(this.current_namespace, this.current_class, this.MakeName(name), mod, (mod_flags & JavaModifiers.STATIC) != 0, attrs);
+            this.PushType(cls, false);
             if ((bases != null) && (bases.Count > 0))
             {
-                class2.AddBasesForPart(this.current_class, bases);
+                cls.AddBasesForPart(this.current_class, bases);
             }
-            class2.SetParameterInfo(null);
-            if (class2.IsInner)
+            cls.SetParameterInfo(null);
+            if (cls.IsInner)
             {
-                MemberName name2 = null;
+                MemberName outer_name = null;
                 DeclSpace parent = this.current_class.Parent;
                 // Each enclosing type keeps its type arguments, as the this$0 parameter's type does.
-                List<DeclSpace> list = new List<DeclSpace>();
+                List<DeclSpace> outer_types = new List<DeclSpace>();
                 while (parent.Parent != null)
                 {
-                    list.Add(parent);
+                    outer_types.Add(parent);
                     parent = parent.Parent;
                 }
-                list.Reverse();
-                foreach (DeclSpace type in list)
+                outer_types.Reverse();
+                foreach (DeclSpace type in outer_types)
                 {
-                    if (name2 == null)
+                    if (outer_name == null)
                     {
-                        name2 = new MemberName(type.Basename, type.MemberName.TypeArguments, class2.Location);
+                        outer_name = new MemberName(type.Basename, type.MemberName.TypeArguments, cls.Location);
                         continue;
                     }
-                    name2 = new MemberName(name2, type.Basename, type.MemberName.TypeArguments, class2.Location);
+                    outer_name = new MemberName(outer_name, type.Basename, type.MemberName.TypeArguments, cls.Location);
                 }
                 // An inner class with no named enclosing type is treated as an internal error.
-                if (name2 == null)
+                if (outer_name == null)
                 {
                     throw new InternalErrorException();
                 }
                 ArrayList declarators = new ArrayList();
-                VariableDeclarator item = new VariableDeclarator(new LocatedToken(class2.Location, "this$0"));
+                VariableDeclarator item = new VariableDeclarator(new LocatedToken(cls.Location, "this$0"));
                 declarators.Add(item);
                 // This runs after PushType, so the field is added to the new class, not to its
                 // outer one.
-                this.DeclareFields(JavaModifiers.PRIVATE, name2.GetTypeExpression(), declarators, null);
+                this.DeclareFields(JavaModifiers.PRIVATE, outer_name.GetTypeExpression(), declarators, null);
             }
-            return class2;
+            return cls;
         }
 
         private void CreateAndPushInterface(int mod_flags, MemberName name, ArrayList interfaces, Attributes attrs, Location location)
@@ -271,10 +271,10 @@ namespace Mono.JSharp
 
         private DeclSpace PopType()
         {
-            DeclSpace current_class = this.current_class;
+            DeclSpace popped = this.current_class;
             this.current_class = this.current_class.Parent;
             this.current_container = this.current_class.PartialContainer;
-            return current_class;
+            return popped;
         }
 
         private InnerAnonymousClass CreateInnerAnonymousClass(Expression parent_expr, string name, Location loc)
@@ -315,40 +315,40 @@ namespace Mono.JSharp
                 LocalInfo localInfo = this.current_block.GetLocalInfo(name);
                 if (localInfo.IsFinal)
                 {
-                    Parameter param2 = new Parameter(localInfo.Type, localInfo.Name, Parameter.Modifier.NONE, null, loc);
-                    list.Add(param2);
+                    Parameter local = new Parameter(localInfo.Type, localInfo.Name, Parameter.Modifier.NONE, null, loc);
+                    list.Add(local);
                 }
                 index++;
             }
             Parameter[] fixedParameters = this.current_local_parameters.FixedParameters;
-            int num4 = 0;
-            int num5 = fixedParameters.Length;
-            while (num4 < num5)
+            int paramIndex = 0;
+            int paramCount = fixedParameters.Length;
+            while (paramIndex < paramCount)
             {
-                Parameter parameter = fixedParameters[num4];
+                Parameter parameter = fixedParameters[paramIndex];
                 if (parameter.IsFinal)
                 {
-                    string str2 = parameter.Name;
-                    string[] strArray2 = this.current_block.GetKnownVariableNames();
+                    string paramName = parameter.Name;
+                    string[] localNames = this.current_block.GetKnownVariableNames();
                     bool shadowed = false;
-                    int num6 = 0;
-                    int num7 = strArray2.Length;
-                    while (num6 < num7)
+                    int localIndex = 0;
+                    int localCount = localNames.Length;
+                    while (localIndex < localCount)
                     {
-                        string str3 = strArray2[num6];
-                        if (str2 == str3)
+                        string localName = localNames[localIndex];
+                        if (paramName == localName)
                         {
                             shadowed = true;
                             break;
                         }
-                        num6++;
+                        localIndex++;
                     }
                     if (!shadowed)
                     {
                         list.Add(parameter);
                     }
                 }
-                num4++;
+                paramIndex++;
             }
             return list;
         }
@@ -430,23 +430,23 @@ namespace Mono.JSharp
             }
             foreach (VariableDeclarator declarator in declarators)
             {
-                Expression type2 = BuildType(type, declarator.IdentifierId);
-                FieldBase base2 = null;
+                Expression field_type = BuildType(type, declarator.IdentifierId);
+                FieldBase field = null;
                 if (this.current_class is Interface)
                 {
-                    base2 = new Const(this.current_class, type2, declarator.Identifier.Value, null, modFlags, attrs, declarator.Identifier.Location);
+                    field = new Const(this.current_class, field_type, declarator.Identifier.Value, null, modFlags, attrs, declarator.Identifier.Location);
                 }
                 else
                 {
-                    base2 = new Field(this.current_class, type2, modFlags, declarator.Identifier.Value, attrs, declarator.Identifier.Location);
+                    field = new Field(this.current_class, field_type, modFlags, declarator.Identifier.Value, attrs, declarator.Identifier.Location);
                 }
-                Expression expression2 = ExpressionOrArrayListToExpression(declarator, type2);
-                base2.Initializer = expression2;
-                if ((base2 is Const) && (expression2 == null))
+                Expression initializer = ExpressionOrArrayListToExpression(declarator, field_type);
+                field.Initializer = initializer;
+                if ((field is Const) && (initializer == null))
                 {
                     Report.Error(145, declarator.Identifier.Location, "A const field requires a value to be provided");
                 }
-                this.current_container.AddField(base2);
+                this.current_container.AddField(field);
             }
         }
 
@@ -473,47 +473,47 @@ namespace Mono.JSharp
         /// </summary>
         private static Block DeclareLocalVariables(Block block, Expression type, ArrayList variable_declarators, bool isFinal, Location loc)
         {
-            Block block2;
-            ArrayList list = null;
+            Block target;
+            ArrayList initialized = null;
             if (block.Used)
             {
-                block2 = new Block(block, Block.Flags.Unchecked, loc, loc);
+                target = new Block(block, Block.Flags.Unchecked, loc, loc);
             }
             else
             {
-                block2 = block;
+                target = block;
             }
             foreach (VariableDeclarator declarator in variable_declarators)
             {
-                Expression type2 = BuildType(type, declarator.IdentifierId);
+                Expression var_type = BuildType(type, declarator.IdentifierId);
                 // AddVariable returning null drops the declarator, and no initializer statement is
                 // made for it.
-                if (block2.AddVariable(type2, declarator.Identifier.Value, isFinal, declarator.Identifier.Location) != null)
+                if (target.AddVariable(var_type, declarator.Identifier.Value, isFinal, declarator.Identifier.Location) != null)
                 {
                     if (declarator.ExpressionOrArrayList == null)
                     {
                         continue;
                     }
-                    if (list == null)
+                    if (initialized == null)
                     {
-                        list = new ArrayList(4);
+                        initialized = new ArrayList(4);
                     }
-                    list.Add(declarator);
+                    initialized.Add(declarator);
                 }
             }
-            if (list == null)
+            if (initialized == null)
             {
-                return block2;
+                return target;
             }
-            foreach (VariableDeclarator declarator2 in list)
+            foreach (VariableDeclarator declarator in initialized)
             {
-                Expression expression2 = BuildType(type, declarator2.IdentifierId);
-                LocalVariableReference targetExpr = new LocalVariableReference(block2, declarator2.Identifier.Value, loc);
-                Expression expression = ExpressionOrArrayListToExpression(declarator2, expression2);
-                Assign assign = new Assign(targetExpr, expression, declarator2.Identifier.Location);
-                block2.AddStatement(new StatementExpression(assign));
+                Expression var_type = BuildType(type, declarator.IdentifierId);
+                LocalVariableReference targetExpr = new LocalVariableReference(target, declarator.Identifier.Value, loc);
+                Expression initializer = ExpressionOrArrayListToExpression(declarator, var_type);
+                Assign assign = new Assign(targetExpr, initializer, declarator.Identifier.Location);
+                target.AddStatement(new StatementExpression(assign));
             }
-            return block2;
+            return target;
         }
 
         /// <summary>
@@ -574,12 +574,12 @@ namespace Mono.JSharp
             {
                 throw new InternalErrorException();
             }
-            Expression type2 = this.BuildArrayType(type, dims + dim_exprs.Count);
+            Expression array_type = this.BuildArrayType(type, dims + dim_exprs.Count);
             if (dim_exprs.Count == 1)
             {
-                ArrayList list2 = new ArrayList(1);
-                list2.Add(new Argument((Expression) dim_exprs[0], Argument.AType.Expression));
-                return new New(type2, list2, location);
+                ArrayList args = new ArrayList(1);
+                args.Add(new Argument((Expression) dim_exprs[0], Argument.AType.Expression));
+                return new New(array_type, args, location);
             }
             // With several sized dimensions, RuntimeUtil.CreateArray gets typeof(type), the count
             // of unsized dimensions, then each size, and the result is cast. For example, `new
@@ -587,12 +587,12 @@ namespace Mono.JSharp
             ArrayList arguments = new ArrayList();
             arguments.Add(new Argument(new TypeOf(type, location)));
             arguments.Add(new Argument(new IntLiteral(dims, location)));
-            foreach (Expression expression2 in dim_exprs)
+            foreach (Expression dim in dim_exprs)
             {
-                arguments.Add(new Argument(expression2));
+                arguments.Add(new Argument(dim));
             }
             Expression expr = new Invocation(JavaTypeManager.RuntimeUtil_CreateArray, arguments);
-            return new Cast(type2, expr);
+            return new Cast(array_type, expr);
         }
 
         private static Expression MakeArrayExpression(Expression type)
@@ -622,13 +622,13 @@ namespace Mono.JSharp
             {
                 Report.Error(1520, name.Location, "Class, struct, or interface method must have a return type");
             }
-            Class current_class = this.current_class as Class;
+            Class cls = this.current_class as Class;
             // When the class is inner, mod has bit 8 clear and the parent is a Class, "this$0" is
             // prepended as parameter 0. This matches the outer instance that AssembleArguments and
             // BuildExplicitConstructorArguments put first. The caller's list is modified in place.
-            if (((current_class != null) && current_class.IsInner) && ((mod & JavaModifiers.STATIC) == 0))
+            if (((cls != null) && cls.IsInner) && ((mod & JavaModifiers.STATIC) == 0))
             {
-                Class parent = current_class.Parent as Class;
+                Class parent = cls.Parent as Class;
                 if (parent != null)
                 {
                     isDefault = true;
@@ -715,14 +715,14 @@ namespace Mono.JSharp
             {
                 this.current_block = this.current_block.Parent;
             }
-            Block current_block = this.current_block;
+            Block closed = this.current_block;
             this.current_block.SetEndLocation(location);
             this.current_block = this.current_block.Parent;
             if (this.current_block == null)
             {
                 this.top_current_block = null;
             }
-            return current_block;
+            return closed;
         }
 
         private LabeledStatement BuildLabeledStatement(string name, Location l)
@@ -798,10 +798,10 @@ namespace Mono.JSharp
             // label` (blocks, loops, if, switch, try and synchronized), so it exits past them.
             if ((stmt is Block) || (stmt is LoopStatement) || (stmt is If) || (stmt is Switch) || (stmt is Try) || (stmt is Lock))
             {
-                LabeledStatement statement = LabeledStatement.CreateBreakLabel(lt.Value, lt.Location);
-                if (this.current_block.AddLabel(statement))
+                LabeledStatement break_label = LabeledStatement.CreateBreakLabel(lt.Value, lt.Location);
+                if (this.current_block.AddLabel(break_label))
                 {
-                    this.current_block.AddStatement(statement);
+                    this.current_block.AddStatement(break_label);
                 }
             }
             return this.AfterBlockStatements(this.lexer.Location);

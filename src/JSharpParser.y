@@ -361,11 +361,11 @@ formal_parameter
 	  }
 	| type error
 	  {
-		$$ = new Parameter ((Expression) $1, Identifier ($2).Value, Parameter.Modifier.NONE, null, GetLocation ($2));
+		$$ = new Parameter ((Expression) $1, ErrorIdentifier ($2).Value, Parameter.Modifier.NONE, null, GetLocation ($2));
 	  }
 	| final type error
 	  {
-		$$ = new Parameter ((Expression) $2, Identifier ($3).Value, Parameter.Modifier.NONE, null, GetLocation ($3));
+		$$ = new Parameter ((Expression) $2, ErrorIdentifier ($3).Value, Parameter.Modifier.NONE, null, GetLocation ($3));
 	  }
 	;
 
