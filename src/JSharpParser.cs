@@ -91,10 +91,7 @@ namespace Mono.JSharp
         /// </summary>
         public string GetUniqueName()
         {
-            string str = "$$";
-            int uniqueNumber = this.uniqueNumber;
-            this.uniqueNumber = uniqueNumber + 1;
-            return (str + Convert.ToString(uniqueNumber) + "$");
+            return ("$$" + Convert.ToString(this.uniqueNumber++) + "$");
         }
 
         private void DeclarePackage(MemberName name)
@@ -153,9 +150,8 @@ namespace Mono.JSharp
             oob_stack.Push(this.current_local_parameters);
             oob_stack.Push(this.current_block);
             oob_stack.Push(this.top_current_block);
-            Block block = null;
-            this.top_current_block = block;
-            this.current_block = block;
+            this.top_current_block = null;
+            this.current_block = null;
         }
 
         private void end_anonymous_class(Location loc)
@@ -532,8 +528,7 @@ namespace Mono.JSharp
                     ArrayCreation expr = new ArrayCreation(new ComposedCast(type, "[]", varType.Location), "", (ArrayList) decl.ExpressionOrArrayList, decl.Identifier.Location);
                     ArrayList arguments = new ArrayList();
                     arguments.Add(new Argument(expr));
-                    New new2 = new New(varType, arguments, varType.Location);
-                    return new2;
+                    return new New(varType, arguments, varType.Location);
                 }
                 Report.Error(622, decl.Identifier.Location, "Can only use array initializer expressions to assign to array types. Try using a new expression instead.");
                 return new NullLiteral(varType.Location);

@@ -1,4 +1,3 @@
-using System;
 using Mono.CSharp;
 
 namespace Mono.JSharp {

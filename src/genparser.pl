@@ -14,7 +14,7 @@ my $cs = "// Generated from $grammar by genparser.pl; do not edit.\n"
 my ($maxtoken) = $c =~ /#define YYMAXTOKEN (\d+)/;
 $cs .= "public class Token {\n";
 while ($c =~ /^#define (\w+) (\d+)$/mg) {
-	$cs .= "\tpublic const int $1 = $2;\n" if $2 > 256 && $2 <= $maxtoken;
+	$cs .= "\tpublic const int $1 = $2;\n" if $2 > 256 && $2 <= $maxtoken && $1 ne 'YYMAXTOKEN';
 }
 $cs .= "}\n\npublic partial class JSharpParser {\n";
 foreach my $t (qw(yylhs yylen yydefred yydgoto yysindex yyrindex yygindex yytable yycheck)) {

@@ -1,5 +1,4 @@
 using System;
-using Mono.CSharp;
 
 namespace Mono.JSharp {
 
@@ -42,7 +41,6 @@ public partial class JSharpParser {
 		int top = 0, state = 0, errorFlag = 0, n;
 		yyToken = -1;
 		object lval = null;
-		states [0] = 0;
 		for (;;) {
 			if ((n = yyDefRed [state]) == 0) {
 				Read (yyLex, state, ref lval);
