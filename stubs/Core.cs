@@ -78,7 +78,7 @@ static class Print {
 	public static string Sub (Statement s) => s is Block { Implicit: false } ? " " + s : "\n" + Ind (s);
 
 	// Operands that would bind differently when printed bare.
-	public static string Op (Expression e) => e is Assign or ArrayCreation ? $"({e})" : e.ToString ();
+	public static string Operand (Expression e) => e is Assign or ArrayCreation ? $"({e})" : e.ToString ();
 
 	public static string Init (ArrayList a) => "{" + string.Concat (a.Cast<object> ().Select ((o, i) => (i > 0 ? ", " : " ") + (o is ArrayList n ? Init (n) : o))) + " }";
 

@@ -25,7 +25,7 @@ public class MemberAccess (Expression expr, string id, TypeArguments args, Locat
 	public string Identifier = id;
 	public TypeArguments TypeArguments = args;
 	public MemberAccess (Expression expr, string id, Location l) : this (expr, id, null, l) {}
-	public override string ToString () => $"{Print.Op (Expr)}.{Identifier}{TypeArguments}";
+	public override string ToString () => $"{Print.Operand (Expr)}.{Identifier}{TypeArguments}";
 }
 
 public class TypeExpression (Type t, Location l) : Expression (l) {
@@ -94,7 +94,7 @@ public class BaseAccess (string member, Location l) : Expression (l) {
 }
 
 public class Invocation (Expression expr, ArrayList arguments) : Expression (expr.loc) {
-	public override string ToString () => $"{Print.Op (expr)} ({Print.Join (arguments)})";
+	public override string ToString () => $"{Print.Operand (expr)} ({Print.Join (arguments)})";
 }
 
 public class Argument (Expression expr, Argument.AType type) {
@@ -114,34 +114,34 @@ public class ArrayCreation (Expression type, string rank, ArrayList initializers
 }
 
 public class ElementAccess (Expression expr, ArrayList args, Location l) : Expression (l) {
-	public override string ToString () => $"{Print.Op (expr)}[{Print.Join (args)}]";
+	public override string ToString () => $"{Print.Operand (expr)}[{Print.Join (args)}]";
 }
 
 // Operators print inside parentheses, so the printed source reads back as the same tree.
 public class Unary (string op, Expression expr, Location l) : Expression (l) {
 	// `- --x' written together would read back as another expression.
-	public override string ToString () => $"({op}{(Print.Op (expr) [0] == op [0] ? " " : "")}{Print.Op (expr)})";
+	public override string ToString () => $"({op}{(Print.Operand (expr) [0] == op [0] ? " " : "")}{Print.Operand (expr)})";
 }
 
 public class UnaryMutator (string op, bool postfix, Expression expr, Location l) : Expression (l) {
-	public override string ToString () => postfix ? Print.Op (expr) + op : op + Print.Op (expr);
+	public override string ToString () => postfix ? Print.Operand (expr) + op : op + Print.Operand (expr);
 }
 
 public class Binary (string op, Expression left, Expression right, Location l) : Expression (l) {
-	public override string ToString () => $"({Print.Op (left)} {op} {Print.Op (right)})";
+	public override string ToString () => $"({Print.Operand (left)} {op} {Print.Operand (right)})";
 }
 
 public class Conditional (Expression cond, Expression t, Expression f, Location l) : Expression (l) {
-	public override string ToString () => $"({Print.Op (cond)} ? {Print.Op (t)} : {Print.Op (f)})";
+	public override string ToString () => $"({Print.Operand (cond)} ? {Print.Operand (t)} : {Print.Operand (f)})";
 }
 
 public class Is (Expression expr, Expression type, Location l) : Expression (l) {
-	public override string ToString () => $"({Print.Op (expr)} is {type})";
+	public override string ToString () => $"({Print.Operand (expr)} is {type})";
 }
 
 public class Cast (Expression type, Expression expr, Location l) : Expression (l) {
 	public Cast (Expression type, Expression expr) : this (type, expr, expr.loc) {}
-	public override string ToString () => $"(({type}) {Print.Op (expr)})";
+	public override string ToString () => $"(({type}) {Print.Operand (expr)})";
 }
 
 public class TypeOf (Expression type, Location l) : Expression (l) {

@@ -11,7 +11,7 @@ namespace Mono.CSharp;
 public abstract class Statement {
 	public Location loc;
 	protected Statement (Location l = default) { loc = l; }
-	public virtual void AddContinueLabel (LabeledStatement l) {}
+	public virtual void AddContinueLabel (LabeledStatement label) {}
 }
 
 public class Block : Statement {
@@ -53,18 +53,18 @@ public class Block : Statement {
 
 	// A for loop stands last in the block that holds its initializer, and a labelled loop before its
 	// break label: the continue label goes on to it.
-	public override void AddContinueLabel (LabeledStatement l) => statements.Cast<Statement> ().LastOrDefault (s => s is not LabeledStatement)?.AddContinueLabel (l);
+	public override void AddContinueLabel (LabeledStatement label) => statements.Cast<Statement> ().LastOrDefault (s => s is not LabeledStatement)?.AddContinueLabel (label);
 
 	public void ChangeParent (Block b) => Parent = b;
 	public string [] GetKnownVariableNames () => Known.Select (v => v.Name).ToArray ();
 	public LocalInfo GetLocalInfo (string name) => Known.FirstOrDefault (v => v.Name == name);
 
-	public bool AddLabel (LabeledStatement l) {
-		if (labels.Exists (x => x.Name == l.Name)) {
-			Report.Error (140, l.loc, $"The label `{l.Name}' is a duplicate");
+	public bool AddLabel (LabeledStatement label) {
+		if (labels.Exists (x => x.Name == label.Name)) {
+			Report.Error (140, label.loc, $"The label `{label.Name}' is a duplicate");
 			return false;
 		}
-		labels.Add (l);
+		labels.Add (label);
 		return true;
 	}
 
@@ -102,10 +102,10 @@ public class Goto (string label, Location l) : Statement (l) {
 }
 
 public abstract class LoopStatement (Statement body, Location l) : Statement (l) {
-	readonly List<Statement> cont = new ();
-	public override void AddContinueLabel (LabeledStatement l) => cont.Add (l);
+	readonly List<Statement> continueLabels = new ();
+	public override void AddContinueLabel (LabeledStatement label) => continueLabels.Add (label);
 	// The continue labels end the body, so a goto to one goes on with the next iteration.
-	internal string Body => " " + (body is Block b ? b.Show (cont) : Print.Braces (cont.Prepend (body)));
+	internal string Body => " " + (body is Block b ? b.Show (continueLabels) : Print.Braces (continueLabels.Prepend (body)));
 }
 
 public class EmptyStatement : Statement {
@@ -170,8 +170,8 @@ public class SwitchLabel (Expression label, Location l) {
 	public override string ToString () => label == null ? "default:" : $"case {label}:";
 }
 
-public class Try (Block block, ArrayList catches, Catch general, Block fini, Location l) : Statement (l) {
-	public override string ToString () => $"try {block}" + Print.Pre ("\n", catches?.Count > 0 ? Print.Lines (catches) : null) + Print.Pre ("\n", general) + Print.Pre ("\nfinally ", fini);
+public class Try (Block block, ArrayList catches, Catch general, Block finallyBlock, Location l) : Statement (l) {
+	public override string ToString () => $"try {block}" + Print.Pre ("\n", catches?.Count > 0 ? Print.Lines (catches) : null) + Print.Pre ("\n", general) + Print.Pre ("\nfinally ", finallyBlock);
 }
 
 // varBlock, where the caught variable lives, is not printed: the header declares it.

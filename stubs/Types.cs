@@ -94,7 +94,7 @@ public class Const (DeclSpace parent, Expression type, string name, Expression v
 public class Parameters (Parameter [] p) {
 	public static readonly Parameters EmptyReadOnlyParameters = new ([]);
 	public Parameter [] FixedParameters = p;
-	public override string ToString () => string.Join (", ", (object []) FixedParameters);
+	public override string ToString () => string.Join (", ", FixedParameters);
 }
 
 public class Parameter (Expression type, string name, Parameter.Modifier mod, Attributes attrs, Location loc) {
