@@ -325,13 +325,12 @@ namespace Mono.JSharp
                 if (parameter.IsFinal)
                 {
                     string paramName = parameter.Name;
-                    string[] localNames = this.current_block.GetKnownVariableNames();
                     bool shadowed = false;
                     int localIndex = 0;
-                    int localCount = localNames.Length;
+                    int localCount = knownVariableNames.Length;
                     while (localIndex < localCount)
                     {
-                        string localName = localNames[localIndex];
+                        string localName = knownVariableNames[localIndex];
                         if (paramName == localName)
                         {
                             shadowed = true;
